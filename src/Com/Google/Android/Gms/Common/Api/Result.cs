@@ -1,0 +1,12 @@
+namespace Com.Google.Android.Gms.Common.Api {
+	public interface Result {
+		Status getStatus();
+	}
+
+	/// <summary>
+	/// The constraint guarantees onResult can read getStatus from any result.
+	/// </summary>
+	public interface ResultCallback<R> where R : Result {
+		void onResult(R arg_Result_1);
+	}
+}

@@ -1,0 +1,30 @@
+namespace GooglePlayGames.BasicApi {
+	/// <summary>
+	/// ReadCacheOrNetwork may return cached data, while ReadNetworkOnly needs a connection.
+	/// </summary>
+	public enum DataSource {
+		ReadCacheOrNetwork = 0,
+		ReadNetworkOnly = 1
+	}
+
+	public delegate void InvitationReceivedDelegate(GooglePlayGames.BasicApi.Multiplayer.Invitation invitation, bool shouldAutoAccept);
+
+	/// <summary>
+	/// Values start at 1, so default(LeaderboardCollection) matches no member.
+	/// </summary>
+	public enum LeaderboardCollection {
+		Public = 1,
+		Social = 2
+	}
+
+	public enum LeaderboardStart {
+		TopScores = 1,
+		PlayerCentered = 2
+	}
+
+	public enum LeaderboardTimeSpan {
+		Daily = 1,
+		Weekly = 2,
+		AllTime = 3
+	}
+}

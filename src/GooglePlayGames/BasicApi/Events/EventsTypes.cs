@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace GooglePlayGames.BasicApi.Events {
+	public enum EventVisibility {
+		Hidden = 1,
+		Revealed = 2
+	}
+
+	public interface IEventsClient {
+		void FetchAllEvents(DataSource source, Action<ResponseStatus, List<IEvent>> callback);
+		void FetchEvent(DataSource source, string eventId, Action<ResponseStatus, IEvent> callback);
+		/// <summary>
+		/// The step count is unsigned, so an event can only be incremented.
+		/// </summary>
+		void IncrementEvent(string eventId, uint stepsToIncrement);
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class LabelFadeInOut : MonoBehaviour {
+
+	public float fadeDuration;
+	private WaitForSeconds wfs;
+	// Use this for initialization
+	void Start () {
+	    // Every wait reuses wfs, so fadeDuration is read only here.
+	    wfs = new WaitForSeconds(fadeDuration);
+		StartCoroutine(FadeCoroutine());
+	}
+
+	void OnEnabled () {
+		StartCoroutine(FadeCoroutine());
+	}
+
+	/// <summary>
+	/// Each cycle fades out, fades in, then stays visible for two more waits, for four fadeDuration
+	/// waits per loop.
+	/// </summary>
+	IEnumerator FadeCoroutine () {
+		while(true) {
+			TweenAlpha.Begin(gameObject, fadeDuration, 0);
+			yield return wfs;
+			TweenAlpha.Begin(gameObject, fadeDuration, 1);
+			yield return wfs;
+			yield return wfs;
+			yield return wfs;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using System.Collections.Generic; 
+
+public class UIRequestList : MonoBehaviour {
+
+	public GameObject userGrid;
+	public GameObject loading;
+	NetworkManager networkManager;
+	public List<GameObject> gridList;
+
+	// Use this for initialization
+	void Start () {
+		Messenger.AddListener("RefreshList",ShowList);
+		networkManager = NetworkManager.instance;
+	}
+
+	void ShowList(){
+		if(!this.gameObject.activeInHierarchy){
+			return;
+		}
+		loading.SetActive(true);
+		networkManager.RequestList(CallBack);
+	}
+
+	void CallBack(ResponseObject res){
+		loading.SetActive(false);
+		//something error
+		if(res.error != null){
+			Messenger.Broadcast<string>("ShowMessageBox",res.error.GetMessage());
+			return;
+		}
+
+		//clear all grid
+		foreach(GameObject obj in gridList){
+			Destroy(obj);
+		}
+		//no request
+		if(res.returnMessage["_id"] == null){
+			return;
+		}
+
+		//create request list
+		for(int i = 0;i<res.returnMessage["request"].Count;i++){
+			UserData userData = new UserData();
+			userData.id = (string)res.returnMessage["request"][i]["_id"]; 
+			userData.name = (string)res.returnMessage["request"][i]["game_name"];
+			userData.lastActiveTime = (string)res.returnMessage["request"][i]["last_active_time"];
+			
+			GameObject grid = NGUITools.AddChild(this.gameObject,userGrid);	
+			gridList.Add(grid);
+			
+			UIUserGrid uiUserGrid = grid.GetComponent<UIUserGrid>() ;
+			uiUserGrid.SetLayout(userData,UIUserGrid.ActionType.DenyRequest);
+		}
+		GetComponent<UIGrid>().repositionNow = true;
+	}
+}
