@@ -17,6 +17,7 @@ public class AchievementNotification : MonoBehaviour {
 		if (isInit)
 			return;
 		isInit = true;
+		Messenger.AddListener<int>("ShowNews", n => { if (n == 2) Notify(); });	// 成就達成時 PlayerDatabase 發送 ShowNews(2)
 		gameObject.SetActive (false);
 	}
 

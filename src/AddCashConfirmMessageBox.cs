@@ -11,7 +11,7 @@ public class AddCashConfirmMessageBox : MonoBehaviour {
 
 	void Awake () {
 		UIEventListener.Get(yesButton.gameObject).onClick = delegate(GameObject go) {
-			if(curType == addCashType.buyCash){
+			if(curType == addCashType.buyDiamond){
 				Messenger.Broadcast("doPurchaseEvent");
 			}else if(curType == addCashType.buyEvent){
 				Messenger.Broadcast("DiamondEventAction",UIAddCashPanel.GetComponent<UIAddCashPanel>().getCurEvent());

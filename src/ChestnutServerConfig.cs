@@ -6,7 +6,7 @@ public class ChestnutServerConfig : ServerConfig {
 	/// serverUrl. Dictionary.Add throws on a duplicate, so each key can be registered only once.
 	/// </summary>
 	public ChestnutServerConfig() {
-		serverUrl = "http://lcoalhost:3000/";
+		serverUrl = "http://localhost:3000/";
 		// Register Interface
 		subUrl.Add ("register", "apis/register/");
 		subUrl.Add ("register_facebook", "apis/register/facebook/");

@@ -105,6 +105,8 @@ public class CrowdManager : MonoBehaviour
                 currentObject.RemoveAt(0);
             }
         }
+        Queue_List.Clear();
+        nonQueueList.Clear();
         Save();
     }
 

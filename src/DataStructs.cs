@@ -77,7 +77,7 @@ public class UpgradeItem
 [ProtoContract]
 public class BaseItem
 {
-    public enum ItemType { RawChestnut, Pot, Shovel, Car, Furnace, Item,Styling}   // 物品類別
+    public enum ItemType { RawChestnut, Pot, Shovel, Car, Furnace, Item,Styling,Box}   // 物品類別
     public enum EquipmentType { Pot, Shovel, Car, Furnace, Decoration }
     public int id;
     public string name;

@@ -6,13 +6,12 @@ public class LabelFadeInOut : MonoBehaviour {
 	public float fadeDuration;
 	private WaitForSeconds wfs;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 	    // Every wait reuses wfs, so fadeDuration is read only here.
 	    wfs = new WaitForSeconds(fadeDuration);
-		StartCoroutine(FadeCoroutine());
 	}
 
-	void OnEnabled () {
+	void OnEnable () {
 		StartCoroutine(FadeCoroutine());
 	}
 

@@ -9,7 +9,7 @@ public class NetworkManager : MonoBehaviour {
   FacebookDriver facebookDriver;
   public GameObject loadingUI;
   public string loginToken = string.Empty;
-  public string savePath = "a";
+  public string savePath = "lk";
 
   public UILabel testLabel;
 
@@ -23,14 +23,24 @@ public class NetworkManager : MonoBehaviour {
     loadingUI.SetActive(false);
     networkDriver = new NetworkDriver(new ChestnutServerConfig());
     facebookDriver = new FacebookDriver();
+    if(string.IsNullOrEmpty(loginToken)) {
+      FacebookRegister((ResponseObject res) => {
+        if(res.error == null) Save(res.returnMessage["login_token"]);
+      });
+    }
+    Messenger.AddListener("RefreshList", UpdateSave);
   }
 
   void Load() {
     if(ProtobufProxy.CheckFileExist(Path.Combine(Application.persistentDataPath, savePath))) {
+      loginToken = ProtobufProxy.Load<NetworkSave>(Path.Combine(Application.persistentDataPath, savePath)).loginToken;
     }
   }
 
   void Save(string token) {
+    loginToken = token;
+    networkDriver.networkSave = new NetworkSave { loginToken = token };
+    ProtobufProxy.Save(Path.Combine(Application.persistentDataPath, savePath), networkDriver.networkSave);
   }
 
   public string GetAllSaveJson() {
@@ -174,7 +184,7 @@ public class NetworkManager : MonoBehaviour {
 
         request.form = form;
         request.actionName = "register_facebook";
-        networkDriver.PostForm(request, callback); 
+        networkDriver.PostForm(request, callback, false); 
       }
     });
   }

@@ -76,6 +76,8 @@ public class PlayerDatabase : ShowDelegateEditor
     private void Awake()
     {
         instance = this;
+        Messenger.AddListener<int>("getAchievementReward", GetAchievementReward);
+        Messenger.AddListener("CheckUpgradeItemLevel", CheckUpgradeItemLevel);
         path = Path.Combine(Application.persistentDataPath, savePath);
         Load();
     }
@@ -210,7 +212,7 @@ public class PlayerDatabase : ShowDelegateEditor
             }
             if (data.upgradeItem == null)
             {
-                data.upgradeItem = new UpgradeItemSlot[System.Enum.GetNames(typeof(UpgradeItem)).Length];
+                data.upgradeItem = defaultData.upgradeItem;
             }
             GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>().lastExitTime = (long)((decimal)data.curTime);
         }
@@ -359,6 +361,7 @@ public class PlayerDatabase : ShowDelegateEditor
     {
         if(data.unlockHandbookID.Count > 0 && data.unlockHandbookID.Contains(id)) {  return;  } 
         data.unlockHandbookID.Add(id);
+        Messenger.Broadcast<int>("OnHandbookChange", id);
     }
     /// <summary>
     /// 判斷板栗ID是否已解鎖
@@ -748,7 +751,9 @@ public class PlayerDatabase : ShowDelegateEditor
         {
             return;
         }
+        Messenger.Broadcast<int>("isUnequip", data.equip[i]);
         data.equip[i] = baseItemID;
+        Messenger.Broadcast("isEquip");
         EquipView(item);
         Save();
     }
@@ -1075,6 +1080,28 @@ public class PlayerDatabase : ShowDelegateEditor
             }
         }
     }
+    /// <summary>
+    /// 領取成就獎勵
+    /// </summary>
+    private void GetAchievementReward(int id)
+    {
+        data.RewardedAchievement.Add(id);
+        AddCash((decimal)AchievementDatabase.GetInstance().FindItemByID(id).RewardCash);
+    }
+    /// <summary>
+    /// 檢查所有升級道具等級的成就
+    /// </summary>
+    private void CheckUpgradeItemLevel()
+    {
+        foreach (Achievement a in AchievementDatabase.GetInstance().data)
+        {
+            if (a.achievementType == AchievementType.AllEquipmentLevel && System.Array.TrueForAll(data.upgradeItem, s => s.itemLevel >= (decimal)a.achievementValue) && !data.OwnAchievement.Contains(a.id))
+            {
+                data.OwnAchievement.Add(a.id);
+                Messenger.Broadcast<int>("ShowNews", 2);
+            }
+        }
+    }
     private void checkPreventtiefAch()
     {
         for (int i = 0; i < AchievementDatabase.GetInstance().data.Count; i++)
@@ -1098,7 +1125,7 @@ public class PlayerDatabase : ShowDelegateEditor
         NewStyleItem item = NewStyleDatabase.GetInstance().FindItemByID(styleID);
         if (item.specialStyle)
         {
-            data.cash -= item.cash;
+            data.cash -= (decimal)item.cash;
         }
         else
         {

@@ -56,6 +56,7 @@ public class UIAchievementPanel : MonoBehaviour {
 		Messenger.AddListener("MoveToNewAchievement", MoveToNewAchievement);
 		Messenger.AddListener("Pressed",Pressed);
 		Messenger.AddListener("ShowAchievementPanel",Show);
+		Messenger.AddListener("ShowAchievementPanelDirect",Show);
 		Messenger.AddListener("pressRelease",pressRelease);
 		Messenger.AddListener("falseActive",FalseActive);
 		Messenger.AddListener("closePanel",closePanel);

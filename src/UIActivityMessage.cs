@@ -221,7 +221,7 @@ public class UIActivityMessage : MonoBehaviour {
         else{
             cross.enabled = false;
         }
-        if (a.effect_type == ActivityEffectType.Nothing || a.effect_type == ActivityEffectType.AutoGoldNClickGold || a.effect_type == ActivityEffectType.AutoSalesSpeed)
+        if (a.effect_type == ActivityEffectType.AutoGold || a.effect_type == ActivityEffectType.AutoGoldNClickGold || a.effect_type == ActivityEffectType.AutoSalesSpeed)
         {
             icon.spriteName = "AutoGold";
         }

@@ -80,7 +80,7 @@ public class UIGardenPanel : MonoBehaviour {
 	{
 		StopAnimation ();
 		Messenger.Broadcast ("CloseGarden");
-		Messenger.Broadcast ("HideMoenyPanel");
+		Messenger.Broadcast ("HideMoneyPanel");
 		Messenger.Broadcast<bool> ("SetMenuButtonGroup", false);
 		// The index is 1-based: PlayAnimation(1) shows animations[0].
 		animations[a - 1].SetActive (true);
@@ -91,7 +91,7 @@ public class UIGardenPanel : MonoBehaviour {
 		StopAnimation ();
 		// isGold is kept from the last Show, so the restart panel offers the same lottery.
 		Messenger.Broadcast<bool> ("ShowGardenStartAgainPanel", isGold);
-		Messenger.Broadcast ("ShowMoenyPanel");
+		Messenger.Broadcast ("ShowMoneyPanel");
 		Messenger.Broadcast<bool> ("SetMenuButtonGroup", true);
 		Hide ();
 	}

@@ -6,6 +6,7 @@ public class UIInventoryList : MonoBehaviour {
 	//UI
 	public GameObject[] itemList = new GameObject[System.Enum.GetNames (typeof(BaseItem.ItemType)).Length];
 	public GameObject gridObject;
+	public GameObject rawChestnutGridObject;	// RawChestnut rows use UIRawChestnutGrid
 
 	//db
 	private PlayerDatabase playerDatabase;
@@ -41,8 +42,8 @@ public class UIInventoryList : MonoBehaviour {
 		for(int i = 0; i < itemList.Length;i++){
             List<BaseItem> itemsInSlot = playerDatabase.FindOwnItemsByType((BaseItem.ItemType)i);
 				foreach (BaseItem item in itemsInSlot) {
-						GameObject g = NGUITools.AddChild (itemList [i], gridObject);
-						g.GetComponent<UIInventoryGrid> ().SetLayout (item);
+						GameObject g = NGUITools.AddChild (itemList [i], i == (int)BaseItem.ItemType.RawChestnut ? rawChestnutGridObject : gridObject);
+						if (i == (int)BaseItem.ItemType.RawChestnut) g.GetComponent<UIRawChestnutGrid> ().SetLayout (item); else g.GetComponent<UIInventoryGrid> ().SetLayout (item);
 						gridList[i].Add(g);
 				}
 		//table need to be update
@@ -61,8 +62,8 @@ public class UIInventoryList : MonoBehaviour {
 			}
 			gridList[i].Clear();
 				foreach (BaseItem item in itemsInSlot) {
-					GameObject g = NGUITools.AddChild (itemList [i], gridObject);
-					g.GetComponent<UIInventoryGrid> ().SetLayout (item);
+					GameObject g = NGUITools.AddChild (itemList [i], i == (int)BaseItem.ItemType.RawChestnut ? rawChestnutGridObject : gridObject);
+					if (i == (int)BaseItem.ItemType.RawChestnut) g.GetComponent<UIRawChestnutGrid> ().SetLayout (item); else g.GetComponent<UIInventoryGrid> ().SetLayout (item);
 					gridList[i].Add(g);
 				}
 				itemList[i].GetComponent<UITable>().Reposition();

@@ -33,6 +33,7 @@ public class UIMananger : MonoBehaviour {
 		Messenger.AddListener("ShowStyling",ShowStyling);
 		Messenger.AddListener("ShowConfig",ShowConfig);
 		Messenger.AddListener("DisableAllPopupPanel",DisableAllPopupPanel);
+		Messenger.AddListener("CloseRawChestnutPanel",DisableAllPopupPanel);
 	}
 
 	void Start(){

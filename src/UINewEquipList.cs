@@ -28,7 +28,7 @@ public class UINewEquipList : MonoBehaviour {
 	}
 	private void OnUpdateList(){
 		for(int i = 0; i < itemList.Length; i++){
-			List<BaseItem> _baseItemList 	= baseItemDatabase.FindItemsByType((BaseItem.ItemType)i);
+			List<BaseItem> _baseItemList 	= baseItemDatabase.FindItemsByType((BaseItem.ItemType)i).FindAll(a => PlayerDatabase.GetInstance().IsCanBuy(a.id));
 			for(int j = 0; j < gridList[i].Count; j++){
 				gridList[i][j].GetComponent<UINewEquipGrid>().SetLayout(_baseItemList[j]);
 			}

@@ -145,7 +145,7 @@ public class UITreePanel : MonoBehaviour
 			currentTotalSecond=GamePlayManager.GetInstance().getUnbiasedRemaining();
 			if(GamePlayManager.GetInstance().getUnbiasedRemaining()<playerDB.data.TreeAdEnableTime)
 			{
-				timeLabel.text=TimeSpan.FromSeconds(playerDB.data.TreeAdEnableTime-GamePlayManager.GetInstance().getUnbiasedRemaining()).ToString();
+				timeLabel.text=TimeSpan.FromSeconds((double)(playerDB.data.TreeAdEnableTime-GamePlayManager.GetInstance().getUnbiasedRemaining())).ToString();
 			}
 			checkButton();
 		}

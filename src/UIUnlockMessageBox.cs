@@ -115,6 +115,14 @@ public class UIUnlockMessageBox : MonoBehaviour
 	}
 
 	void ShowUnlockMessageBox(UnLockType type,int itemID){
+		// A level-up (chestNut) ends the pot-tapping tutorial steps 14 and 20; 14_1, 15 and 21 drop its message.
+		if(type == UnLockType.chestNut && PlayerDatabase.GetInstance().data.isTutorial){
+			if(TutorialManager.GetInstance().tutorialStep == TutorialStep.Step14){
+				TutorialManager.GetInstance().TutorialStageState(GameObject.FindGameObjectWithTag("FindMenuPanel") != null ? TutorialStep.Step14_1 : TutorialStep.Step15);
+			}else if(TutorialManager.GetInstance().tutorialStep == TutorialStep.Step20){
+				TutorialManager.GetInstance().TutorialStageState(TutorialStep.Step21);
+			}
+		}
 		if(PlayerDatabase.GetInstance().data.isTutorial == false){
 			for(int i = 0;i<Stars.Length;i++){
 				Stars[i].GetComponent<TweenScale>().ResetToBeginning();
@@ -152,6 +160,10 @@ public class UIUnlockMessageBox : MonoBehaviour
 				t.unlockItemID = itemID;
 				tempUnlockMessageInfo.Add(t);
 				Show(t);
+				// Step6_2 points the hand at this message's OK button.
+				if(type == UnLockType.chestNut && TutorialManager.GetInstance().tutorialStep == TutorialStep.Step6_1){
+					TutorialManager.GetInstance().TutorialStageState(TutorialStep.Step6_2);
+				}
 			}
 		}
 	}

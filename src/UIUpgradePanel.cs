@@ -159,6 +159,9 @@ public class UIUpgradePanel : MonoBehaviour
 				for (int i = 0; i < temp.Length; i++) {
 						total += temp [i];
 				}
+				if (PlayerDatabase.GetInstance ().data.isTutorial && TutorialManager.GetInstance ().tutorialStep == TutorialStep.Step12) {
+						TutorialManager.GetInstance ().TutorialStageState (TutorialStep.Step12_1);
+				}
 								isUsing = true;
 				gameObject.SetActive (true);
 		}
