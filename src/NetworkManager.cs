@@ -25,10 +25,11 @@ public class NetworkManager : MonoBehaviour {
     facebookDriver = new FacebookDriver();
     if(string.IsNullOrEmpty(loginToken)) {
       FacebookRegister((ResponseObject res) => {
-        if(res.error == null) Save(res.returnMessage["login_token"]);
+        if(res.error != null) return;
+        Save(res.returnMessage["login_token"]);
+        if(res.returnMessage["user_save"] != null) LoadSave(res.returnMessage["user_save"]);
       });
     }
-    Messenger.AddListener("RefreshList", UpdateSave);
   }
 
   void Load() {

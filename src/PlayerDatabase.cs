@@ -255,6 +255,7 @@ public class PlayerDatabase : ShowDelegateEditor
         #endregion
 
         UpdateAllBackgroundView();
+        Messenger.Broadcast("OnCharacterStyle");
 
         StartCoroutine(GoogleAnalytics());
 

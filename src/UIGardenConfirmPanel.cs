@@ -21,8 +21,8 @@ public class UIGardenConfirmPanel : MonoBehaviour {
 			return;
 		}
 
-		// Confirming only activates the garden panel and leaves this panel as it is.
-		UIEventListener.Get (confirmButton).onClick = (GameObject a) => {
+		// Confirming activates the garden panel; the garden panel's own handler hides this panel.
+		UIEventListener.Get (confirmButton).onClick += (GameObject a) => {
 			Open();
 		};
 

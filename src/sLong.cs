@@ -29,6 +29,10 @@ public class sLong : ISerializationCallbackReceiver {
         return lg._value;
     }
 
+    public override string ToString(){
+        return _value.ToString();
+    }
+
     public static implicit operator sLong(decimal lg) {
         sLong sl = new sLong();
         sl._value = lg;

@@ -16,8 +16,8 @@ namespace Start
         static readonly Dictionary<string, GameObject> objs = new Dictionary<string, GameObject>();
         static readonly List<GameObject> roots = new List<GameObject>();
 
-        // The object at path ("A/B/C"), made with its missing parents; roots start inactive so that every field is
-        // set before any Awake runs (as in a loaded scene); Activate wakes them in order.
+        // The object at path ("A/B/C"), made with its missing parents. Roots stay inactive until the scene is complete
+        // (Activate); the host then wakes the components in the order they were added, so databases come first.
         static GameObject Go(string path, params Type[] comps)
         {
             GameObject go;
@@ -111,7 +111,7 @@ namespace Start
         {
             Go(path, typeof(UIPanel));
             Tw<TweenScale>(path);
-            Set(Add<BoxCollider>(path), "isTrigger", true, "size", new Vector3(100, 2000, 100));
+            Set(Add<BoxCollider>(path), "isTrigger", true, "size", new Vector3(2, 2000, 100));
             EventDelegate.Add(Tw<TweenPosition>(path + "/Move").onFinished, finishFade);
             Btn(path + "/Close", "close");
         }
@@ -121,15 +121,14 @@ namespace Start
         {
             Go(path, typeof(UIPanel), typeof(UIScrollView), typeof(SpringPanel));
             Go(path).GetComponent<SpringPanel>().enabled = false;
-            Add<UITable>(path + "/Rows");
+            Add<UITable>(path + "/Rows").transform.localPosition = new Vector3(-50, 0, 0);   // the first row's centre on the panel's centre
         }
 
         static void Activate()
         {
-            List<GameObject> order = new List<GameObject>(roots);
+            foreach (GameObject r in roots) if (r.name != "Prefabs" && r.name != "Assets") r.SetActive(true);
             roots.Clear();
             objs.Clear();
-            foreach (GameObject r in order) if (r.name != "Prefabs" && r.name != "Assets") r.SetActive(true);
         }
 
         // ---- game data ----

@@ -42,6 +42,12 @@ namespace Start
                         Host.Advance(Num(w[1]));
                         return Quit();
                     case "show": return w.Length == 2 ? Show(w[1]) : "usage: show PATH\n";
+                    case "key":
+                        // A device key for one frame, e.g. "key Escape" (Android's back key).
+                        if (w.Length != 2 || !Enum.TryParse(w[1], out KeyCode k)) return "usage: key KEYCODE\n";
+                        Host.PressKey(k);
+                        Host.Step();
+                        return Quit();
                     case "menu": return w.Length > 2 ? Menu(w[1], string.Join(" ", w.Skip(2))) : "usage: menu PATH ITEM\n";
                     case "quit":
                         Host.Quit();
@@ -102,7 +108,7 @@ namespace Start
         }
 
         // The screen under an object: its active state, then each label's text and each sprite's name below it
-        // (hidden sub-trees are left out; a button whose collider is off is marked).
+        // (hidden sub-trees are left out; a button whose collider is off, or an animator that is off, is marked).
         static string Show(string path)
         {
             GameObject go = Find(path);
@@ -118,10 +124,12 @@ namespace Start
             Collider c = t.GetComponent<Collider>();
             string off = c != null && !c.enabled ? " [off]" : "";
             UILabel l = t.GetComponent<UILabel>();
-            if (l != null) sb.Append("  " + name + ": \"" + l.text + "\"" + off + "\n");
+            if (l != null) sb.Append("  " + name + ": \"" + l.text + "\"" + (l.enabled ? "" : " (hidden)") + off + "\n");
             UISprite s = t.GetComponent<UISprite>();
             if (s != null && (s.enabled || l == null)) sb.Append("  " + name + ": sprite " + s.spriteName + (s.enabled ? "" : " (hidden)") + off + "\n");
             else if (l == null && off != "") sb.Append("  " + name + off + "\n");
+            Animator an = t.GetComponent<Animator>();
+            if (an != null) sb.Append("  " + name + ": animator" + (an.enabled ? "" : " [off]") + "\n");
             foreach (Transform ch in t)
                 if (ch.gameObject.activeSelf) Dump(ch, rel == "" ? ch.name : rel + "/" + ch.name, sb);
         }

@@ -19,6 +19,8 @@ namespace Start
         // The loading scene: LoadingComponent loads the main scene asynchronously and then destroys itself.
         static void BuildLoading()
         {
+            objs.Clear();
+            roots.Clear();
             Spr("Loading/Background", "loading");
             Hide("Loading/Background");
             Add<LoadingComponent>("Loading", "levelToLoad", Main, "background", "Loading/Background");
@@ -27,6 +29,8 @@ namespace Start
 
         static void BuildMain()
         {
+            objs.Clear();
+            roots.Clear();
             Prefabs();
             Databases();
             Add<GamePlayManager>("GamePlayManager");
@@ -40,14 +44,16 @@ namespace Start
             Managers();
             Settings();
             Tutorial();
-            // UIMananger comes last: its Start hides the styling and tree screens and shows the money panel after
-            // the panels have registered.
             GamePlayManager gpm = Set(Go("GamePlayManager").GetComponent<GamePlayManager>(), "potManager", "Play_UI/Pot/Nuts",
                 "onlineBounsPanel", "UI/Notices/OfflineBonus", "CoinAnimation", "Prefabs/Coin");
             OnClick("Play_UI/Pot/PotSprite", gpm.ClickPot);
+            // UIMananger comes last: its Start hides the styling and tree screens and shows the money panel after
+            // the panels have registered.
             Add<UIMananger>("UIManager", "popupPanelGroup", "UI/Popup", "TreeUI", "UI/Tree", "gardenUI", "UI/Garden",
-                "stylingUI", "UI/Style", "activityUI", "UI/Buffs", "menuUI", "UI/Menu", "upGradeUI", "Up_Upgrade_Panel");
+                "stylingUI", "UI/Style", "activityUI", "UI/Buffs", "menuUI", "UI/Menu", "upGradeUI", "UI/Up_Upgrade_Panel");
             Activate();
+            // Activation put every animator in its entry state; the shovel's looping clip plays from now on.
+            GameObject.Find("Play_UI/Stall/Shovel_SceneItem").GetComponent<Animator>().Play("Shovel");
         }
 
         static void Databases()
@@ -94,13 +100,17 @@ namespace Start
                 "UI/Menu/Content/Achievement/New", "UI/Menu/Content/Equip/New", "UI/Menu/Content/Style/New" },
                 "menuSprite", "UI/HUD/MenuButton/New", "menuSpriteLabel", "UI/HUD/MenuButton/New/Count",
                 "checkGoldInterval", 1f, "defaultData", Load<NewsData>("News"));
-            Add<NetworkManager>("Managers/Network", "loadingUI", "UI/Social/Loading", "simpleMessageBox", "UI/Popup/MessageBox");
+            // Each menu button's onClick clears its own "new" badge.
+            newManager nm = Go("Managers/News").GetComponent<newManager>();
+            foreach (GameObject n in nm.newsSprite) OnClick("UI/Menu/Content/" + n.transform.parent.name, () => nm.closeSprite(n));
+            OnClick("UI/Social/Move/Upload", Add<NetworkManager>("Managers/Network", "loadingUI", "UI/Social/Loading", "simpleMessageBox", "UI/Popup/MessageBox").UpdateSave);
             Add<AdsManager>("Managers/Ads");
             OnClick("UI/Social/Move/Facebook", Add<facebook>("Managers/Facebook").FBlogin);
             Add<ActivityManager>("Managers/Activities", "tableObject", new[] { "UI/Notices/Business", "UI/Notices/Lottery",
                 "UI/Notices/Invitation", "UI/Notices/Achievement", "UI/Notices/OfflineBonus" }, "table", "UI/Notices", "iconPostion", "UI/NoticeSpots");
             for (int i = 0; i < 5; i++) Go("UI/NoticeSpots/" + i).transform.localPosition = new Vector3(-450, 600 - 120 * i, 0);
             Add<FPSDisplay>("Managers/FPS");
+            Add<Soomla.Store.Example.Example>("Managers/StoreExample");
         }
     }
 }

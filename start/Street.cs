@@ -70,7 +70,7 @@ namespace Start
             OnClick(g, hb.ShowDescription);
 
             g = "Prefabs/InventoryRow";
-            Add<UIInventoryGrid>(g, "itemName", Lbl(g + "/Name"), "ownAmount", Lbl(g + "/Amount"), "itemIcon", Spr(g + "/Icon"), "equip_label", Lbl(g + "/Equipped"));
+            Add<UIInventoryGrid>(g, "itemName", Lbl(g + "/Name"), "ownAmount", Lbl(g + "/Amount"), "itemIcon", Spr(g + "/Icon"), "equip_label", Lbl(g + "/Equipped", "Equipped"));
             Go(g, typeof(BoxCollider));
 
             g = "Prefabs/RawPackRow";
@@ -85,6 +85,7 @@ namespace Start
             g = "Prefabs/StyleRow";
             Add<UINewStyleGrid>(g, "icon", Spr(g + "/Icon"), "hand", Spr(g + "/Hand"), "foot", Spr(g + "/Foot"), "name", Lbl(g + "/Name"));
             Row(g);
+            Go(g).GetComponent<BoxCollider>().size = new Vector3(200, 400, 100);   // as wide as the style's body
             Tag("NewStyleTag", g);
 
             g = "Prefabs/BackgroundRow";
@@ -164,20 +165,21 @@ namespace Start
             // The character and the stall items the equipment and style code redraws by name and tag.
             Add<CharaterStyle>(s + "/Character", "body", Spr(s + "/Character/Body", "body1"), "hand", Spr(s + "/Character/Hand", "hand1"),
                 "rightCentre", s + "/Character/RightCentre");
-            Add<TweenRotation>(s + "/Character/Hand");
+            // The hand stirs the pot back and forth; FastFry/SlowFry change its pace.
+            Set(Add<TweenRotation>(s + "/Character/Hand"), "style", UITweener.Style.PingPong, "to", new Vector3(0, 0, 30));
             Spr(s + "/Stall/Pot_SceneItem", "pot1");
-            Spr(s + "/Stall/Pot_SceneItem/Sand", "sand");
-            Add<UISpriteAnimation>(s + "/Stall/Pot_SceneItem/Sand").enabled = false;
+            // The sand is stirred once a tap: its frames end on the resting one.
+            Spr(s + "/Stall/Pot_SceneItem/Sand", "sand_3").atlas = Add<UIAtlas>("Assets/sand", "spriteNames", new[] { "sand_1", "sand_2", "sand_3" });
+            Set(Add<UISpriteAnimation>(s + "/Stall/Pot_SceneItem/Sand"), "namePrefix", "sand_", "loop", false).enabled = false;
             Add<UISand>(s + "/Stall/Pot_SceneItem", "sand", s + "/Stall/Pot_SceneItem/Sand");
             Spr(s + "/Stall/Pot_SceneItem/ExtendPart");
             Tag("sand", s + "/Stall/Pot_SceneItem/Sand");
             Tag("extendPart", s + "/Stall/Pot_SceneItem/ExtendPart");
             Spr(s + "/Stall/Shovel_SceneItem", "shovel1");
-            // The shovel clip loops; its end event asks whether to stop.
+            // The shovel clip loops (started once the scene is active); its end event asks whether to stop.
             Animator shovelAnim = Set(Go(s + "/Stall/Shovel_SceneItem", typeof(Animator)).GetComponent<Animator>(), "length", 0.5f);
             ShovelAnimation shovel = Add<ShovelAnimation>(s + "/Stall/Shovel_SceneItem");
             shovelAnim.enabled = false;
-            shovelAnim.Play("Shovel");
             shovelAnim.onStateEnd = st => { shovel.CheckIfAnimated(); shovelAnim.Play("Shovel"); };
             Go(s + "/Stall/HandCentre");
             Tag("handCentre", s + "/Stall/HandCentre");

@@ -76,9 +76,9 @@ namespace Start
             Cast(m + "/Content/Shop", "ShowAddCash");
             Cast(m + "/Content/Social", "ShowSocial", "RefreshList");
             Cast(m + "/Content/Setting", "ShowConfig");
-            Add<OnClickSwitcher>(m + "/Content/Setting", "enableObject", new[] { "UI/Settings" });
+            Add<OnClickSwitcher>(m + "/Content/Setting", "enableObject", new[] { "UI/Popup/Config" });
             Cast(m + "/Content/Tree", "ShowTree");
-            Add<OnClickSwitcher>(m + "/Content/Bag", "enableObject", new[] { "UI/Bag" });
+            Add<OnClickSwitcher>(m + "/Content/Bag", "enableObject", new[] { "UI/Popup/Bag" });
             Btn(m + "/Close", "close");
             Add<UIMenuPanel>(m, "addCashCollider", "UI/HUD/Money/CashButton", "upgradeItemCollider", "UI/HUD/UpgradeButton", "closeButton", m + "/Close",
                 "Menu_Content", m + "/Content", "upgradeBtn", m + "/Content/Upgrade", "TreeAnimationPanel", "UI/Lottery");
@@ -124,11 +124,12 @@ namespace Start
             UIAchievementPanel ap = null;
             SlidePanel(a, () => ap.FinishFade());
             ScrollList(a + "/Move/List");
+            Go(a + "/Move/List/Rows").GetComponent<UITable>().sorted = true;   // rows named by status digit: claimable ones first
             UIAchievementList al = Add<UIAchievementList>(a + "/Move/List", "itemList", a + "/Move/List/Rows", "gridObject", "Prefabs/AchievementRow");
             Btn(a + "/Move/Reward", "anniu", "Reward");
             ap = Add<UIAchievementPanel>(a, "closeButton", a + "/Close", "enterGameObject", a + "/Move/Enter", "exitGameObject", a + "/Move/Exit",
                 "stayingObject", a + "/Move/Stay", "tableList", a + "/Move/List", "uiAchievementList", al, "rewardButton", a + "/Move/Reward",
-                "lockLabel", Lbl(a + "/Move/Locked"), "rewardedLabel", Lbl(a + "/Move/Rewarded"), "getRewardLabel", Lbl(a + "/Move/GetReward"),
+                "lockLabel", Lbl(a + "/Move/Locked", "Locked"), "rewardedLabel", Lbl(a + "/Move/Rewarded", "Rewarded"), "getRewardLabel", Lbl(a + "/Move/GetReward", "Claim"),
                 "rewardText", Lbl(a + "/Move/RewardText"), "MenuPanel", "UI/Menu", "movePanel", a + "/Move");
 
             // Equipment: one scroll list per item type, child 0 of each holds the rows.
@@ -151,7 +152,7 @@ namespace Start
             foreach (string x in lists) if (x != lists[1]) Hide(x);
             ep = Add<UINewEquipPanel>(e, "closeButton", e + "/Close", "equipList", lists, "tableList", lists[1], "ListGroup", e + "/Move/ListGroup",
                 "enterGameObject", e + "/Move/Enter", "exitGameObject", e + "/Move/Exit", "stayingObject", e + "/Move/Stay", "buyButton", e + "/Move/Buy",
-                "usingLabel", Lbl(e + "/Move/Using"), "confirmLabel", Lbl(e + "/Move/Confirm"), "lockedLabel", Lbl(e + "/Move/Locked"),
+                "usingLabel", Lbl(e + "/Move/Using", "In use"), "confirmLabel", Lbl(e + "/Move/Confirm", "Equip"), "lockedLabel", Lbl(e + "/Move/Locked", "Locked Lv"),
                 "lockedLvLabel", Lbl(e + "/Move/LockedLv"), "MenuPanel", "UI/Menu", "movePanel", e + "/Move");
 
             // Styles and backgrounds.
@@ -162,10 +163,11 @@ namespace Start
             ScrollList(s + "/Move/BackgroundList");
             Add<NewStyleList>(s + "/Move/ListGroup", "styleTable", s + "/Move/StyleList/Rows", "styleGridObject", "Prefabs/StyleRow",
                 "backgroundTable", s + "/Move/BackgroundList/Rows", "backgroundGridObject", "Prefabs/BackgroundRow");
-            Btn(s + "/Move/Buy", "anniu", "Buy");
+            // The buy group (button and price) is apart from the use / in use / locked states.
+            Btn(s + "/Move/BuyGroup/Buy", "anniu", "Buy");
             Btn(s + "/Move/Buttons/Confirm", "anniu", "Use");
             Lbl(s + "/Move/Buttons/Using", "In use");
-            Lbl(s + "/Move/Buttons/Locked", "Locked");
+            Lbl(s + "/Move/Buttons/Locked", "Locked Lv");
             Btn(s + "/Move/StyleTab", "tab", "Styles");
             Add<OnClickSwitcher>(s + "/Move/StyleTab", "enableObject", new[] { s + "/Move/StyleList" }, "disableObject", new[] { s + "/Move/BackgroundList" });
             OnClick(s + "/Move/StyleTab", () => Messenger.Broadcast<int>("sendStyleList", 0));
@@ -175,15 +177,15 @@ namespace Start
             Hide(s + "/Move/BackgroundList");
             sp = Add<UIStylePanel>(s, "closeButton", s + "/Close", "MenuPanel", "UI/Menu", "movePanel", s + "/Move", "enterGameObject", s + "/Move/Enter",
                 "exitGameObject", s + "/Move/Exit", "stayingObject", s + "/Move/Stay", "tableList", s + "/Move/StyleList", "styleList", s + "/Move/StyleList",
-                "backgroundList", s + "/Move/BackgroundList", "ListGroup", s + "/Move/ListGroup", "buyButton", s + "/Move/Buy",
-                "buttonObject", s + "/Move/Buttons", "usingObject", s + "/Move/Buttons/Using", "confirmObject", s + "/Move/Buttons/Confirm",
-                "lockedObject", s + "/Move/Buttons/Locked", "buttonLabel", Lbl(s + "/Move/Buttons/Label"), "lockedLvLabel", Lbl(s + "/Move/Buttons/LockedLv"));
+                "backgroundList", s + "/Move/BackgroundList", "ListGroup", s + "/Move/ListGroup", "buyButton", s + "/Move/BuyGroup/Buy",
+                "buttonObject", s + "/Move/BuyGroup", "usingObject", s + "/Move/Buttons/Using", "confirmObject", s + "/Move/Buttons/Confirm",
+                "lockedObject", s + "/Move/Buttons/Locked", "buttonLabel", Lbl(s + "/Move/BuyGroup/Price"), "lockedLvLabel", Lbl(s + "/Move/Buttons/Locked/Level"));
 
             // Player shop (backgrounds for gold).
             string p = "UI/Shop";
             Go(p, typeof(UIPanel));
             Tw<TweenScale>(p);
-            Set(Add<BoxCollider>(p), "isTrigger", true, "size", new Vector3(100, 2000, 100));
+            Set(Add<BoxCollider>(p), "isTrigger", true, "size", new Vector3(2, 2000, 100));
             ScrollList(p + "/List");
             Add<UIPlayerShopList>(p + "/List", "itemList", p + "/List/Rows", "gridObject", "Prefabs/BackgroundRow");
             Btn(p + "/Close", "close");
@@ -203,7 +205,7 @@ namespace Start
             Btn(g + "/Move/ListButton", "anniu", "Handbook"); Cast(g + "/Move/ListButton", "GardenHandbook");
             Btn(g + "/Move/BookButton", "anniu", "List"); Cast(g + "/Move/BookButton", "GardenList");
             Hide(g + "/Move/Book", g + "/Move/BookButton");
-            Set(Add<BoxCollider>(g + "/Move/Enter"), "isTrigger", true, "size", new Vector3(100, 2000, 100));
+            Set(Add<BoxCollider>(g + "/Move/Enter"), "isTrigger", true, "size", new Vector3(2, 2000, 100));
             Tag("enterCollider", g + "/Move/Enter");
             for (int i = 0; i < 5; i++) Spr(g + "/Move/Stars/" + i, "star");
             gp = Add<UINewGardenPanel>(g, "closeButton", g + "/Close", "MenuPanel", "UI/Menu", "stars", new[] { g + "/Move/Stars/0", g + "/Move/Stars/1",
@@ -238,7 +240,7 @@ namespace Start
             OnClick(dr + "/Leaf", gm.GenerateSeed); OnClick(dr + "/Trunk", gm.GenerateSeed);
             Btn(dr + "/Result/OK", "anniu", "OK");
             GameObject result = Go(dr + "/Result");
-            OnClick(dr + "/Result/OK", () => { gm.EndDraw(); gm.DestroySeed(); gdp.SendMessage("OnAnimationFinish"); result.SetActive(false); });
+            OnClick(dr + "/Result/OK", () => { gm.EndDraw(); for (int i = 0; i < gm.totalSeed; i++) gm.DestroySeed(); gdp.SendMessage("OnAnimationFinish"); result.SetActive(false); });
             Go(dr + "/Gold", typeof(Animator)); Go(dr + "/Cash", typeof(Animator));
             Hide(dr + "/Result", dr + "/Gold", dr + "/Cash", c);
 
@@ -275,7 +277,6 @@ namespace Start
             string so = "UI/Social";
             UISocialPanel socp = null;
             SlidePanel(so, () => socp.FinishFade());
-            socp = Add<UISocialPanel>(so, "close", so + "/Close", "MenuPanel", "UI/Menu", "movePanel", so + "/Move");
             Spr(so + "/Loading", "loading");
             Add<UIRandomList>(so + "/Move/Random", "userGrid", "Prefabs/UserRow", "loading", so + "/Loading");
             Add<UIInput>(so + "/Move/Search/Field");
@@ -286,12 +287,16 @@ namespace Start
             Add<UIResponseList>(so + "/Move/Responses", "userGrid", "Prefabs/UserRow", "loading", so + "/Loading");
             Add<UIFriendList>(so + "/Move/Friends", "userGrid", "Prefabs/UserRow", "loading", so + "/Loading");
             foreach (string n in new[] { "Random", "Search/Rows", "Requests", "Responses", "Friends" }) Go(so + "/Move/" + n, typeof(UIGrid));
+            // The lists start (and listen for "RefreshList") before the panel's Start hides them, so the menu's
+            // "RefreshList" on the first opening reaches them.
+            socp = Add<UISocialPanel>(so, "close", so + "/Close", "MenuPanel", "UI/Menu", "movePanel", so + "/Move");
             Btn(so + "/Move/Refresh", "anniu", "Refresh"); Cast(so + "/Move/Refresh", "RefreshList");
             Btn(so + "/Move/Facebook", "fb", "Facebook");
+            Btn(so + "/Move/Upload", "anniu", "Upload save");
             Btn(so + "/Move/Leaderboard", "rank", "Leaderboard"); Add<Leaderboard>(so + "/Move/Leaderboard");
 
             // The bag (inventory by item type) and the handbook.
-            string bg = "UI/Bag";
+            string bg = "UI/Popup/Bag";   // under the popup group: a raw pack closes it (CloseRawChestnutPanel)
             for (int i = 0; i < types; i++) { rows[i] = bg + "/Type" + i; Go(rows[i], typeof(UITable)); }
             Add<UIInventoryList>(bg, "itemList", rows, "gridObject", "Prefabs/InventoryRow", "rawChestnutGridObject", "Prefabs/RawPackRow");
             Btn(bg + "/Close", "close");
@@ -300,21 +305,24 @@ namespace Start
             Add<UIHandbookList>("UI/Handbook", "itemList", "UI/Handbook/Rows", "gridObject", "Prefabs/HandbookRow");
             Btn("UI/Handbook/Close", "close");
             Add<OnClickSwitcher>("UI/Handbook/Close", "disableObject", new[] { "UI/Handbook" });
-            Add<OnClickSwitcher>("UI/Bag/HandbookButton", "enableObject", new[] { "UI/Handbook" });
-            Btn("UI/Bag/HandbookButton", "anniu", "Handbook");
-            Hide("UI/Bag", "UI/Handbook");
+            Add<OnClickSwitcher>("UI/Popup/Bag/HandbookButton", "enableObject", new[] { "UI/Handbook" });
+            Btn("UI/Popup/Bag/HandbookButton", "anniu", "Handbook");
+            Hide("UI/Popup/Bag", "UI/Handbook");
         }
 
-        // Settings: music and sound on or off, and notifications (the check mark shows the setting).
+        // Settings (a popup): music and sound volume typed as a number (the slider's value), and notifications (the
+        // check mark shows the setting).
         static void Settings()
         {
-            string c = "UI/Settings";
+            string c = "UI/Popup/Config";
             ConfigManager cfg = Go("Managers/Config").GetComponent<ConfigManager>();
-            foreach (var b in new[] { ("MusicOn", 1f), ("MusicOff", 0f), ("SoundOn", 1f), ("SoundOff", 0f) })
+            foreach (string n in new[] { "Music", "Sound" })
             {
-                Btn(c + "/" + b.Item1, "anniu", b.Item1);
-                float v = b.Item2;
-                if (b.Item1.StartsWith("Music")) OnClick(c + "/" + b.Item1, () => cfg.ChangeBGM(v)); else OnClick(c + "/" + b.Item1, () => cfg.ChangeSE(v));
+                UIInput input = Add<UIInput>(c + "/" + n, "label", Lbl(c + "/" + n + "/Value"));
+                Go(c + "/" + n, typeof(BoxCollider));
+                Lbl(c + "/" + n + "/Label", n);
+                float Value() => float.Parse(UIInput.current.value, System.Globalization.CultureInfo.InvariantCulture);
+                EventDelegate.Add(input.onSubmit, n == "Music" ? () => cfg.ChangeBGM(Value()) : (EventDelegate.Callback)(() => cfg.ChangeSE(Value())));
             }
             Btn(c + "/Notification", "checkbox", "Notifications");
             GameObject check = Spr(c + "/Notification/Check", "check").gameObject;

@@ -31,6 +31,7 @@ public static class Host {
 	public static void PressKey(KeyCode key) { keys.Add(key); }
 	public static void Quit() { foreach (var b in behaviours.ToArray()) if (b.awoken && !b.dead) Msg.Call(b, "OnApplicationQuit"); }
 	public static void Reset() {
+		foreach (var b in behaviours.ToArray()) if (b.awoken && !b.dead) Msg.Call(b, "OnDestroy");
 		foreach (var g in objects) { g.dead = true; foreach (var c in g.comps) c.dead = true; }
 		GameObject.hver++;
 		objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear(); pending.Clear(); keys.Clear();

@@ -38,8 +38,8 @@ public class GUIStyle {
 	public int fontSize { get; set; }
 	public GUIStyleState normal { get; set; } = new GUIStyleState();
 }
-/// <summary>Immediate-mode GUI: nothing is drawn.</summary>
-public static class GUI { public static void Label(Rect position, string text, GUIStyle style) { } }
+/// <summary>Immediate-mode GUI: nothing is drawn; the last label's text is kept (the screen's only IMGUI text).</summary>
+public static class GUI { public static string lastLabel; public static void Label(Rect position, string text, GUIStyle style) { lastLabel = text; } }
 
 public class Camera : Behaviour {
 	/// <summary>Orthographic: half the view height in world units.</summary>

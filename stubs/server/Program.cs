@@ -26,7 +26,7 @@ object Handle(string path, NameValueCollection f) {
 		User u = users.Find(x => x.Facebook == fb);
 		if (u == null) users.Add(u = new User { Id = "u" + (users.Count + 1), Facebook = fb, Token = Guid.NewGuid().ToString("N"), Name = "Player " + fb.Substring(fb.LastIndexOf('-') + 1) });
 		u.Active = Now();
-		return new { _id = u.Id, game_name = u.Name, login_token = u.Token };
+		return new { _id = u.Id, game_name = u.Name, login_token = u.Token, user_save = u.Save };
 	}
 	User me = users.Find(x => x.Token == f["login_token"]);
 	if (me == null) return Error("bad login_token");

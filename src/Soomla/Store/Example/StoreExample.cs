@@ -8,12 +8,13 @@ using Soomla.Store.Example;
 namespace Soomla.Store.Example
 {
 	/// <summary>
-	/// Opens the example store window on Start.
+	/// Subscribes the example's store event handler and opens the example store window on Start.
 	/// </summary>
 	public class Example : MonoBehaviour {
 
 		// Use this for initialization
 		void Start () {
+			new ExampleEventHandler();
 			ExampleWindow.OpenWindow();
 		}
 	}
