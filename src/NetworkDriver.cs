@@ -22,7 +22,7 @@ public class NetworkDriver
 	public NetworkDriver(ServerConfig c) {
 		config = c;
 		// Loads the stored login token and ids from the file "lk" under persistentDataPath.
-		networkSave = ProtobufProxy.Load<NetworkSave>(Path.Combine(Application.persistentDataPath, "lk"));
+		networkSave = ProtobufProxy.Load<NetworkSave>(Path.Combine(Application.persistentDataPath, "lk")) ?? new NetworkSave();
 	}
 		
 	/// <summary>

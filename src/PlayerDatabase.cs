@@ -75,9 +75,12 @@ public class PlayerDatabase : ShowDelegateEditor
     #region Unity 方法
     private void Awake()
     {
+        if (instance != this)   // NetworkManager.LoadSave sends Awake again: listen once
+        {
+            Messenger.AddListener<int>("getAchievementReward", GetAchievementReward);
+            Messenger.AddListener("CheckUpgradeItemLevel", CheckUpgradeItemLevel);
+        }
         instance = this;
-        Messenger.AddListener<int>("getAchievementReward", GetAchievementReward);
-        Messenger.AddListener("CheckUpgradeItemLevel", CheckUpgradeItemLevel);
         path = Path.Combine(Application.persistentDataPath, savePath);
         Load();
     }

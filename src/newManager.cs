@@ -165,6 +165,7 @@ public class newManager : MonoBehaviour {
 			menuSprite.SetActive (true); 
 			}
 		setNewsData (newsNum, true);
+		this.Save ();
 		}
 	}
 

@@ -72,7 +72,8 @@ namespace Start
             if (go == null) return "no object: " + w[1] + "\n";
             string r = send(go) ? "" : "not reachable: " + w[1] + " (inactive or no enabled collider)\n";
             Host.Step();
-            return r + Quit();
+            string q = Quit();
+            return q == null ? null : r + q;
         }
 
         // Application.Quit() from the game ends the run as the quit command does.

@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         // J32: the first start signs up on the game server with the Facebook token and keeps the login token ("lk");
-        // after a restart the kept token signs the requests (the lists load), and a token the server refuses is
+        // after a restart the kept token signs the requests (no error on opening the lists); a token the server refuses is
         // shown in the message box.
         [Fact]
         public void SignUpKeepsLoginTokenForLaterRequests()
@@ -169,7 +169,7 @@ namespace Game.Tests
             {
                 b.Do(Lines(Open)); AddBySearch(b, "a" + n);
                 b.Do("tap UI/Social/Move/Refresh", "wait 1");
-                NetworkManager.instance.SendGift(Runner.Find("UI/Social/Move/Friends" + Row.TrimEnd('/')).GetComponent<UIUserGrid>().id, 1, "100", "hi", r => sent = r);
+                NetworkManager.instance.SendGift(Runner.Find("UI/Social/Move/Friends/UserRow(Clone)").GetComponent<UIUserGrid>().id, 1, "100", "hi", r => sent = r);
                 b.Do("wait 1");
             }
             Assert.Null(sent.error);
