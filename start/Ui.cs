@@ -324,11 +324,19 @@ namespace Start
                 float Value() => float.Parse(UIInput.current.value, System.Globalization.CultureInfo.InvariantCulture);
                 EventDelegate.Add(input.onSubmit, n == "Music" ? () => cfg.ChangeBGM(Value()) : (EventDelegate.Callback)(() => cfg.ChangeSE(Value())));
             }
+            UIInput music = Go(c + "/Music").GetComponent<UIInput>(), sound = Go(c + "/Sound").GetComponent<UIInput>();
             Btn(c + "/Notification", "checkbox", "Notifications");
             GameObject check = Spr(c + "/Notification/Check", "check").gameObject;
             OnClick(c + "/Notification", () => cfg.ChangeNotification(check));
             Btn(c + "/Close", "close");
             Add<OnClickSwitcher>(c + "/Close", "disableObject", new[] { c });
+            // The controls show the saved settings when the panel opens (the scene's value binding).
+            OnClick("UI/Menu/Content/Setting", () =>
+            {
+                music.value = cfg.getBGMValue().ToString(System.Globalization.CultureInfo.InvariantCulture);
+                sound.value = cfg.getSEValue().ToString(System.Globalization.CultureInfo.InvariantCulture);
+                check.SetActive(cfg.getNotification());
+            });
             Hide(c);
         }
 

@@ -216,6 +216,9 @@ namespace Game.Tests
                 Assert.Equal(0.3f, c.BGMSource.volume);
                 Assert.Equal(0.5f, c.data.soundEffect);
                 Assert.False(c.data.notification);
+                s = p.Do(Menu, "wait 1", "tap UI/Menu/Content/Setting", "wait 1", "show UI/Popup/Config");
+                Assert.Contains("Sound/Value: \"0.5\"", s);
+                Assert.DoesNotContain("Check", s);
             }
         }
     }
