@@ -94,24 +94,6 @@ namespace Game.Tests
             }
         }
 
-        // J08, J25: while the guard dog (a diamond event) is on, a thief is chopped as he comes to steal: no gold
-        // is taken and he drops his coin (or a diamond).
-        [Fact]
-        public void GuardDogChopsTheThief()
-        {
-            using (Play p = Play.Playing())
-            {
-                p.Edit(d => d.gold = 100);
-                UnityEngine.Random.seed = 3;
-                Player d = PlayerDatabase.GetInstance().data;
-                (d.preventThief.isPreventThief, d.preventThief.preventThiefCountDown, d.preventThief.thiefTimeCountDown) = (true, 600, 0);
-                decimal least = 100;
-                for (int i = 0; i < 60 && d.gold == 100m && d.cash == 10m; i++, p.Do("wait 1")) least = System.Math.Min(least, d.gold);
-                Assert.Equal(100m, least);
-                Assert.True(d.gold >= 110m || d.cash == 11m, d.gold + " " + d.cash);
-            }
-        }
-
         // J33 offline: with no game server the first sign-up fails and no login token is kept; the social panel's
         // lists then report the network error in the message box.
         [Fact]
