@@ -14,13 +14,11 @@ public class EventDelegate {
 	public bool oneShot;
 	[System.NonSerialized] Callback mCall;
 
-	public EventDelegate() { }
 	public EventDelegate(Callback call) {
 		mCall = call;
 		MonoBehaviour mb = call != null ? call.Target as MonoBehaviour : null;
 		if ((object)mb != null) { target = mb; methodName = call.Method.Name; }
 	}
-	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
 	Callback Get() {
 		if ((object)target == null) return mCall;
@@ -34,8 +32,6 @@ public class EventDelegate {
 		}
 		return mCall;
 	}
-
-	public bool isValid { get { return Get() != null; } }
 
 	public bool Execute() {
 		Callback c = Get();
@@ -69,9 +65,5 @@ public class EventDelegate {
 		EventDelegate ed = new EventDelegate(callback) { oneShot = oneShot };
 		list.Add(ed);
 		return ed;
-	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev) {
-		if (list != null && ev != null && !list.Contains(ev)) list.Add(ev);
 	}
 }

@@ -10,8 +10,6 @@ public class HUDText : MonoBehaviour {
 	readonly List<UILabel> mLabels = new List<UILabel>();
 	readonly List<float> mLeft = new List<float>();
 
-	public bool isVisible { get { return mLabels.Count != 0; } }
-
 	public UILabel Add(object obj, Color c, float stayDuration) {
 		GameObject go = new GameObject("HUDText Label");
 		go.layer = gameObject.layer;
@@ -49,8 +47,6 @@ public class HUDText : MonoBehaviour {
 // Keeps this object on its target.
 public class UIFollowTarget : MonoBehaviour {
 	public Transform target;
-	public Camera gameCamera, uiCamera;
-	public bool disableIfInvisible = true;
 
 	void Update() { if (target != null) transform.position = target.position; }
 }

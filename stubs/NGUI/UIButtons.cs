@@ -6,18 +6,16 @@ using UnityEngine;
 public abstract class UIWidgetContainer : MonoBehaviour { }
 
 public class UIButtonColor : UIWidgetContainer {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Disabled }
 	public GameObject tweenTarget;
-	public float duration = 0.2f;
 	protected State mState = State.Normal;
-	public State state { get { return mState; } set { SetState(value, false); } }
 	public virtual void SetState(State state, bool instant) { mState = state; }
 }
 
 // Shows the sprite named for its state on the UISprite of tweenTarget (or of its own object).
 public class UIButton : UIButtonColor {
 	public static UIButton current;
-	public string normalSprite = "", hoverSprite = "", pressedSprite = "", disabledSprite = "";
+	public string normalSprite = "", disabledSprite = "";
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	UISprite sprite { get { return (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UISprite>(); } }
@@ -47,7 +45,7 @@ public class UIButton : UIButtonColor {
 		Init();
 		UISprite s = sprite;
 		if (s == null) return;
-		string sp = state == State.Disabled ? disabledSprite : state == State.Pressed ? pressedSprite : state == State.Hover ? hoverSprite : normalSprite;
+		string sp = state == State.Disabled ? disabledSprite : normalSprite;
 		if (!string.IsNullOrEmpty(sp)) s.spriteName = sp;
 	}
 
@@ -124,12 +122,10 @@ public class UIInput : MonoBehaviour {
 
 // Plays its clip through an AudioSource on its object, on click or when Play is called.
 public class UIPlaySound : MonoBehaviour {
-	public enum Trigger { OnClick, Custom }
 	public AudioClip audioClip;
-	public Trigger trigger = Trigger.OnClick;
 	public float volume = 1f;
 
-	void OnClick() { if (enabled && trigger == Trigger.OnClick) Play(); }
+	void OnClick() { if (enabled) Play(); }
 
 	public void Play() {
 		if (audioClip == null || volume <= 0.01f) return;

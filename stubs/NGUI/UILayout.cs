@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : UIWidgetContainer {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f, cellHeight = 200f;
 	public bool sorted = false, hideInactive = false;
@@ -22,7 +20,7 @@ public class UIGrid : UIWidgetContainer {
 		int x = 0, y = 0;
 		foreach (Transform t in Children(transform, hideInactive, sorted)) {
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
 	}
@@ -40,9 +38,7 @@ public class UIGrid : UIWidgetContainer {
 
 // Lays children out in rows of `columns` (0: one row), each cell as large as the widgets under the child.
 public class UITable : UIWidgetContainer {
-	public enum Direction { Down, Up }
 	public int columns = 0;
-	public Direction direction = Direction.Down;
 	public Vector2 padding = Vector2.zero;
 	public bool sorted = false, hideInactive = true;
 	bool mReposition;
@@ -70,7 +66,7 @@ public class UITable : UIWidgetContainer {
 			for (int r = 0; r < i / cols; ++r) y += rowH[r] + padding.y * 2f;
 			Vector3 p = list[i].localPosition;
 			p.x = x - min[i].x;
-			p.y = direction == Direction.Down ? -y - max[i].y : y - min[i].y;
+			p.y = -y - max[i].y;
 			list[i].localPosition = p;
 		}
 	}
@@ -88,10 +84,8 @@ public class UITable : UIWidgetContainer {
 }
 
 public class UIScrollView : MonoBehaviour {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
 	public delegate void OnDragNotification();
 
-	public Movement movement = Movement.Horizontal;
 	public float momentumAmount = 35f;
 	public OnDragNotification onDragStarted, onDragFinished, onMomentumMove, onStoppedMoving;
 	public Vector3 currentMomentum = Vector3.zero;
@@ -117,7 +111,7 @@ public class UIScrollView : MonoBehaviour {
 	public void Drag(Vector2 delta) {
 		if (!enabled || !mPressed || !gameObject.activeInHierarchy) return;
 		if (!mDragStarted) { mDragStarted = true; if (onDragStarted != null) onDragStarted(); }
-		Vector3 off = new Vector3(movement == Movement.Vertical ? 0f : delta.x, movement == Movement.Horizontal ? 0f : delta.y, 0f);
+		Vector3 off = new Vector3(delta.x, 0f, 0f);
 		MoveRelative(off);
 		currentMomentum = off * (momentumAmount * 0.01f);
 	}

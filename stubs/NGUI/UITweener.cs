@@ -17,8 +17,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mTime, mFactor;
 	int mDir = 1;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	protected virtual void Update() {
 		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (!mStarted) { mStarted = true; mTime = 0f; }

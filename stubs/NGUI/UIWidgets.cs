@@ -20,7 +20,7 @@ public class UIWidget : UIRect {
 }
 
 public class UIBasicSprite : UIWidget {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+	public enum Type { Simple }
 	[SerializeField] Type mType = Type.Simple;
 	[SerializeField] float mFill = 1f;
 	public virtual Type type { get { return mType; } set { mType = value; } }
@@ -75,8 +75,6 @@ public class UISpriteAnimation : MonoBehaviour {
 	int mIndex;
 	float mDelta;
 	bool mActive = true;
-
-	public bool isPlaying { get { return enabled && mActive; } }
 
 	void Start() { RebuildSpriteList(); }
 

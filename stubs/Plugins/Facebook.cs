@@ -73,7 +73,7 @@ public sealed class FB {
 }
 
 namespace Facebook {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET }
 }
 
 namespace Facebook.MiniJSON {

@@ -32,12 +32,7 @@ namespace GooglePlayGames {
 	public class PlayGamesLocalUser : ILocalUser {
 		public class PlayerStats { }
 
-		public bool authenticated { get; private set; }
-		public string userName { get { return authenticated ? "Local Player" : ""; } }
-		public string id { get { return authenticated ? "local" : ""; } }
-
 		public void Authenticate(Action<bool> callback) {
-			authenticated = true;
 			Debug.Log("PlayGames: Authenticate succeeded");
 			callback(true);
 		}

@@ -10,10 +10,6 @@ namespace UnityEngine.Advertisements {
 	}
 
 	public static class Advertisement {
-		public static void Initialize(string appId, bool testMode = false) {
-			Debug.Log("Unity Ads initialized: " + appId);
-		}
-
 		public static bool isReady(string zoneId = null) { return true; }
 
 		public static void Show(string zoneId = null, ShowOptions options = null) {

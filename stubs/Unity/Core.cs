@@ -25,22 +25,11 @@ public class Object {
 
 	public static void Destroy(Object obj) { Destroy(obj, 0f); }
 	public static void Destroy(Object obj, float t) { if (obj) Host.QueueDestroy(obj, t); }
-	public static void DestroyImmediate(Object obj) { if (obj) Host.DestroyNow(obj); }
 	public static void DontDestroyOnLoad(Object target) {
 		var g = target as GameObject ?? (target as Component)?.gameObject;
 		if (g) g.transform.root.gameObject.keep = true;
 	}
-	public static Object Instantiate(Object original) { return Serial.Clone(original); }
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-		var o = Serial.Clone(original);
-		var t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-		if (t != null) { t.position = position; t.rotation = rotation; }
-		return o;
-	}
 	public static T Instantiate<T>(T original) where T : Object { return (T)Serial.Clone(original); }
-	public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-	public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-	public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	public static Object[] FindObjectsOfType(Type type) { return Host.Find(type, false); }
 }
 
@@ -49,9 +38,7 @@ public sealed class GameObject : Object {
 	internal bool self = true, keep;
 	public string tag = "Untagged";
 	public int layer;
-	public GameObject() : this("New Game Object") { }
 	public GameObject(string name) { this.name = name; Host.objects.Add(this); Attach(new Transform()); }
-	public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 	public Transform transform { get { return (Transform)comps[0]; } }
 	public GameObject gameObject { get { return this; } }
 	public bool activeSelf { get { return self; } }
@@ -65,7 +52,6 @@ public sealed class GameObject : Object {
 		bool was = activeInHierarchy; self = value; hver++;
 		if (was != activeInHierarchy) Host.ActiveChanged(this, !was);
 	}
-	public bool CompareTag(string t) { return tag == t; }
 	public Collider collider { get { return GetComponent<Collider>(); } }
 	public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 	public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -75,8 +61,7 @@ public sealed class GameObject : Object {
 	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent(Type type) {
 		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-				if (t != null && GetComponent(t) == null) AddComponent(t);
+			if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 		var c = (Component)Activator.CreateInstance(type, true);
 		Serial.Defaults(c, 0);
 		Attach(c);
@@ -85,37 +70,17 @@ public sealed class GameObject : Object {
 	}
 	public T GetComponent<T>() { foreach (var c in comps) if (c is T t && !c.dead) return t; return default(T); }
 	public Component GetComponent(Type type) { return comps.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.dead); }
-	public Component GetComponent(string type) { return comps.FirstOrDefault(c => c.GetType().Name == type && !c.dead); }
 	public T[] GetComponents<T>() { return comps.Where(c => !c.dead).OfType<T>().ToArray(); }
-	public Component[] GetComponents(Type type) { return comps.Where(c => type.IsInstanceOfType(c) && !c.dead).ToArray(); }
 	internal IEnumerable<GameObject> Tree(bool inactive) {
 		if (!inactive && !activeInHierarchy) yield break;
 		yield return this;
 		foreach (var k in transform.kids.ToArray()) foreach (var g in k.gameObject.Tree(inactive)) yield return g;
 	}
 	public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-	public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-	public Component GetComponentInChildren(Type type) { return Tree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null); }
-	public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray(); }
-	public T GetComponentInParent<T>() {
-		for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null && t.gameObject.activeInHierarchy) return c; }
-		return default(T);
-	}
 
 	public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 	public void SendMessage(string methodName, object value, SendMessageOptions options) { Deliver(new[] { this }, methodName, value, options); }
-	public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-		var l = new List<GameObject>(); for (var t = transform; t != null; t = t.parent) l.Add(t.gameObject);
-		Deliver(l, methodName, value, options);
-	}
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-	public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-	public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Deliver(Tree(false).ToList(), methodName, parameter, options); }
 	static void Deliver(IEnumerable<GameObject> gos, string m, object v, SendMessageOptions o) {
 		bool got = false;
 		foreach (var g in gos) if (g.activeInHierarchy) foreach (var c in g.comps.OfType<MonoBehaviour>().ToArray())
@@ -134,7 +99,6 @@ public sealed class GameObject : Object {
 		}
 		return null;
 	}
-	public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 	public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 }
@@ -145,32 +109,13 @@ public class Component : Object {
 	public Transform transform { get { return go.transform; } }
 	public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 	public string tag { get { return go.tag; } set { go.tag = value; } }
-	public bool CompareTag(string t) { return go.tag == t; }
 	public Collider collider { get { return go.collider; } }
 	public Collider2D collider2D { get { return go.collider2D; } }
 	public Rigidbody rigidbody { get { return go.rigidbody; } }
 	public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
 	public T GetComponent<T>() { return go.GetComponent<T>(); }
-	public Component GetComponent(Type type) { return go.GetComponent(type); }
-	public Component GetComponent(string type) { return go.GetComponent(type); }
-	public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-	public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 	public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-	public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-	public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-	public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-	public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-	public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 	public void SendMessage(string methodName) { go.SendMessage(methodName); }
-	public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-	public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-	public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
-	public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-	public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
-	public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 }
 
 public class Transform : Component, IEnumerable {
@@ -187,7 +132,6 @@ public class Transform : Component, IEnumerable {
 	public int childCount { get { return kids.Count; } }
 	public Transform GetChild(int index) { return kids[index]; }
 	public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
-	public void SetParent(Transform p) { SetParent(p, true); }
 	public void SetParent(Transform p, bool worldPositionStays) {
 		if (p == par) return;
 		Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
@@ -239,22 +183,12 @@ public class MonoBehaviour : Behaviour {
 	[NonSerialized] internal bool awoken, started, deferred;
 	[NonSerialized] internal int has;
 	public static void print(object message) { Debug.Log(message); }
-	public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCo(this, routine, null); }
-	public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-	public Coroutine StartCoroutine(string methodName, object value) {
-		var r = Msg.Call(this, methodName, value, value != null, false) as IEnumerator;
-		return r == null ? null : Host.StartCo(this, r, methodName);
-	}
+	public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCo(this, routine); }
 	public void StopCoroutine(IEnumerator routine) { Host.StopCo(c => c.owner == this && c.e == routine); }
 	public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-	public void StopCoroutine(string methodName) { Host.StopCo(c => c.owner == this && c.method == methodName); }
 	public void StopAllCoroutines() { Host.StopCo(c => c.owner == this); }
-	public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1); }
 	public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-	public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
 	public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-	public bool IsInvoking() { return Host.invokes.Any(i => i.owner == this); }
-	public bool IsInvoking(string methodName) { return Host.invokes.Any(i => i.owner == this && i.method == methodName); }
 }
 
 public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -264,23 +198,18 @@ public sealed class WaitForSeconds : YieldInstruction { internal float s; public
 public sealed class WaitForFixedUpdate : YieldInstruction { }
 public sealed class WaitForEndOfFrame : YieldInstruction { }
 public sealed class Coroutine : YieldInstruction {
-	internal MonoBehaviour owner; internal IEnumerator e; internal string method;
+	internal MonoBehaviour owner; internal IEnumerator e;
 	internal bool done; internal object wait; internal float until; internal int yframe; internal long ytick;
 }
 
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute {
-	public Type m_Type0, m_Type1, m_Type2;
+	public Type m_Type0;
 	public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-	public RequireComponent(Type a, Type b, Type c) : this(a, b) { m_Type2 = c; }
 }
 public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
 }

@@ -98,10 +98,10 @@ public static class Host {
 		if (c.wait is WaitForSeconds w) c.until = Time.time + w.s;
 	}
 	static void Done(Coroutine c) { c.done = true; foreach (var w in coroutines.ToArray()) if (!w.done && w.wait == c && w.ytick != long.MaxValue) Run(w); }
-	internal static Coroutine StartCo(MonoBehaviour owner, IEnumerator e, string method) {
+	internal static Coroutine StartCo(MonoBehaviour owner, IEnumerator e) {
 		if (e == null) return null;
 		if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
-		var c = new Coroutine { owner = owner, e = e, method = method, ytick = long.MaxValue };
+		var c = new Coroutine { owner = owner, e = e, ytick = long.MaxValue };
 		coroutines.Add(c); Run(c);
 		if (c.ytick == long.MaxValue) c.ytick = tick;
 		return c;
@@ -201,7 +201,7 @@ public class AsyncOperation : YieldInstruction {
 	public bool allowSceneActivation { get; set; } = true;
 }
 
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 public static class Application {
 	static string data;
@@ -216,7 +216,6 @@ public static class Application {
 	public static void LoadLevel(string name) { Host.LoadLevel(name, false); }
 	public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name, true); }
 	public static void Quit() { Host.QuitRequested = true; }
-	public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 }
 
 /// <summary>Calls script messages by name, as the engine does.</summary>
@@ -243,11 +242,11 @@ static class Msg {
 	internal static bool Send(MonoBehaviour b, string m, object arg) {
 		var e = Find(b.GetType(), m);
 		if (e.ms.Length == 0) return false;
-		Invoke(b, e, arg, arg != null, true);
+		Invoke(b, e, arg, arg != null);
 		return true;
 	}
-	internal static object Call(MonoBehaviour b, string m, object arg = null, bool has = false, bool co = true) { return Invoke(b, Find(b.GetType(), m), arg, has, co); }
-	static object Invoke(MonoBehaviour b, M e, object arg, bool has, bool co) {
+	internal static object Call(MonoBehaviour b, string m, object arg = null, bool has = false) { return Invoke(b, Find(b.GetType(), m), arg, has); }
+	static object Invoke(MonoBehaviour b, M e, object arg, bool has) {
 		bool Fits(MethodInfo x) { var p = x.GetParameters(); return p.Length == 0 || (has ? arg == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(arg) : p[0].HasDefaultValue); }
 		var ms = e.ms;
 		var mi = has || e.f0 == null ? ms.FirstOrDefault(x => has && x.GetParameters().Length == 1 && Fits(x)) ?? ms.FirstOrDefault(Fits) : null;
@@ -257,7 +256,7 @@ static class Msg {
 			if (mi == null) r = e.f0(b);
 			else { var p = mi.GetParameters(); r = mi.Invoke(b, p.Length == 0 ? null : new[] { has ? arg : p[0].DefaultValue }); }
 		} catch (Exception x) { Debug.LogException(x is TargetInvocationException && x.InnerException != null ? x.InnerException : x); return null; }
-		if (co && r is IEnumerator e2) Host.StartCo(b, e2, ms[0].Name);
+		if (r is IEnumerator e2) Host.StartCo(b, e2);
 		return r;
 	}
 }

@@ -42,7 +42,6 @@ namespace UnityEngine {
 	public static Vector3 MoveTowards(Vector3 c, Vector3 t, float d) { var v = t - c; float m = v.magnitude; return m <= d || m == 0 ? t : c + v / m * d; }
 	public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-	public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 	public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 	public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 	public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -70,8 +69,6 @@ namespace UnityEngine {
 		var u = new Vector3(q.x, q.y, q.z); var t = 2f * Vector3.Cross(u, v);
 		return v + q.w * t + Vector3.Cross(u, t);
 	}
-	public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(Dot(a, b)) > 0.999999f; }
-	public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 	public override bool Equals(object o) { return o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }
 	public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
 	static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
@@ -133,7 +130,6 @@ public struct Bounds {
 [Serializable] public struct LayerMask {
 	[SerializeField] int m_Mask;
 	public int value { get { return m_Mask; } set { m_Mask = value; } }
-	public static implicit operator int(LayerMask m) { return m.m_Mask; }
 	public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
 }
 
@@ -160,9 +156,6 @@ public struct Mathf {
 
 public sealed class Random {
 	static System.Random rng = new System.Random();
-	static int s;
-	/// <summary>Seeds the generator (tests seed it for repeatable runs).</summary>
-	public static int seed { get { return s; } set { s = value; rng = new System.Random(value); } }
 	public static float value { get { return (float)rng.NextDouble(); } }
 	public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
 	public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }

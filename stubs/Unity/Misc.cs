@@ -2,7 +2,6 @@
 // (state only), Resources, AndroidJavaObject (no-op) and Social (UnityEngine.SocialPlatforms).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine {
@@ -15,23 +14,20 @@ public static class Debug {
 
 /// <summary>Editor drawing: nothing is drawn.</summary>
 public static class Gizmos {
-	public static Color color;
 	public static void DrawLine(Vector3 from, Vector3 to) { }
 }
 
-public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+public enum KeyCode { Escape = 27 }
 /// <summary>Nothing is pressed unless the start presses a key (Host.PressKey), which is down for one frame.</summary>
 public static class Input {
 	public static bool multiTouchEnabled { get; set; } = true;
 	public static Vector3 mousePosition { get { return Vector3.zero; } }
-	public static int touchCount { get { return 0; } }
 	public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key); }
-	public static bool GetMouseButton(int button) { return false; }
 }
 
 public static class Screen { public static int width = 720, height = 1280; }
 
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+public enum TextAnchor { UpperLeft }
 public class GUIStyleState { public Color textColor; }
 public class GUIStyle {
 	public TextAnchor alignment { get; set; }
@@ -69,14 +65,11 @@ public class AudioSource : Behaviour {
 	public bool isPlaying { get { return until >= 0 && (loop || Time.time < until); } }
 	public void Play() { until = Time.time + (clip != null ? clip.length : 0); }
 	public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
-	public void Stop() { until = -1; }
 }
 
 public struct AnimatorStateInfo {
-	internal string name; internal float t, len;
+	internal string name;
 	public bool IsName(string name) { return this.name == name; }
-	public float normalizedTime { get { return t; } }
-	public float length { get { return len; } }
 }
 /// <summary>Keeps the state and parameters. A state started with Play ends after `length` seconds of game time:
 /// then onStateEnd (the clip's animation events / animated properties, wired by the scene; copies keep it) runs and
@@ -94,7 +87,7 @@ public class Animator : Behaviour {
 	internal void Restart() { state = defaultState; start = Time.time; ended = true; }
 	public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
 		if (state == null) Restart();
-		return new AnimatorStateInfo { name = state, len = length, t = length > 0 ? (Time.time - start) / length : 1 };
+		return new AnimatorStateInfo { name = state };
 	}
 	internal static void Tick() {
 		all.RemoveAll(a => a.dead);
@@ -106,28 +99,22 @@ public class Animator : Behaviour {
 		}
 	}
 	public void SetBool(string name, bool value) { pars[name] = value; }
-	public void SetTrigger(string name) { pars[name] = true; }
 }
 
 public class Renderer : Component {
 	[SerializeField] bool m_Enabled = true;
 	public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-	public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 }
-public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
-public class Sprite : Object { }
+public class SpriteRenderer : Renderer { }
 
-/// <summary>Assets: no files ship with the project, so Load finds nothing.</summary>
 public static class Resources {
-	public static Object Load(string path) { return null; }
 	public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])Host.Find(typeof(T), true); }
 }
 
 /// <summary>Java calls go nowhere on this machine.</summary>
-public class AndroidJavaObject : IDisposable {
+public class AndroidJavaObject {
 	public AndroidJavaObject(string className, params object[] args) { }
 	public void CallStatic(string methodName, params object[] args) { }
-	public void Dispose() { }
 }
 
 public static class Social {
@@ -137,10 +124,7 @@ public static class Social {
 	public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
 	class LocalPlatform : ISocialPlatform, ILocalUser {
 		public ILocalUser localUser { get { return this; } }
-		public bool authenticated { get; private set; }
-		public string userName { get { return authenticated ? "Local User" : ""; } }
-		public string id { get { return authenticated ? "0" : ""; } }
-		public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
+		public void Authenticate(Action<bool> callback) { callback?.Invoke(true); }
 		public void LoadScores(string leaderboardID, Action<IScore[]> callback) { callback?.Invoke(new IScore[0]); }
 	}
 }
@@ -152,9 +136,6 @@ public interface ISocialPlatform {
 	void LoadScores(string leaderboardID, Action<IScore[]> callback);
 }
 public interface ILocalUser {
-	bool authenticated { get; }
-	string userName { get; }
-	string id { get; }
 	void Authenticate(Action<bool> callback);
 }
 public interface IScore {

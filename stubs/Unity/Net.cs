@@ -2,7 +2,6 @@
 // earlier than the frame after it was made; from then on isDone waits for the answer, so game time never times it out.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -41,7 +40,6 @@ public class WWW : IDisposable {
 	bool Ready { get { if (disposed || Host.frame <= frame) return false; task.Wait(); return true; } }
 	public bool isDone { get { return Ready; } }
 	public string error { get { return Ready ? task.Result.error : null; } }
-	public byte[] bytes { get { return Ready ? task.Result.body : new byte[0]; } }
 	public string text { get { return Ready ? Encoding.UTF8.GetString(task.Result.body) : ""; } }
 	public void Dispose() { if (!disposed) { disposed = true; cts.Cancel(); } }
 }

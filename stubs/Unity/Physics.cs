@@ -29,17 +29,15 @@ public class Collider2D : Behaviour {
 }
 public class BoxCollider2D : Collider2D {
 	public Vector2 size = new Vector2(1, 1);
-	public Vector2 center { get { return offset; } set { offset = value; } }
 	public override Bounds bounds { get { return Physics2D.Box(transform, offset, size); } }
 }
 public class CircleCollider2D : Collider2D {
 	public float radius = 0.5f;
-	public Vector2 center { get { return offset; } set { offset = value; } }
 	public override Bounds bounds { get { return Physics2D.Box(transform, offset, Vector3.one * radius * 2); } }
 	internal float R { get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
 }
 
-public enum ForceMode2D { Force = 0, Impulse = 1 }
+public enum ForceMode2D { Impulse = 1 }
 
 public class Rigidbody : Component {
 	public Vector3 velocity;
@@ -52,12 +50,11 @@ public class Rigidbody2D : Component {
 	public float mass = 1;
 	public bool isKinematic;
 	public Rigidbody2D() { Physics2D.bodies.Add(this); }
-	public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime; }
+	public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass; }
 }
 
 public class Collision2D {
 	public Collider2D collider { get; internal set; }
-	public GameObject gameObject { get { return collider.gameObject; } }
 }
 
 public struct RaycastHit2D {
