@@ -71,6 +71,7 @@ public class BaseUnit : MonoBehaviour {
 
     public bool isClick = false;
 	private bool isReturn = false;
+	private float walkSpeed;
 	
 	/*
 	 * Attributes Setting
@@ -100,6 +101,7 @@ public class BaseUnit : MonoBehaviour {
 		}
 		
 		rb.useGravity = false;
+		walkSpeed = moveSpeed;
 
 		Messenger.AddListener("Queue",Queue);
 	}
@@ -115,6 +117,24 @@ public class BaseUnit : MonoBehaviour {
 		if(isQueue)
 			InvokeRepeating("Queue",1f,1f);
 
+	}
+
+	/*
+	 * A unit taken again from the pool (TrashMan.spawn) starts its walk as a new one does:
+	 * Awake and Start ran for its first walk only.
+	 */
+	void OnEnable(){
+		if(!isStart)
+			return;
+		iseffectplayed = playedhitsound = stealAction = isStealing = isBuying = isSteal = isBuy = isClick = isReturn = false;
+		moveSpeed = walkSpeed;
+		move.SetActive(true);
+		back.SetActive(false);
+		pack.SetActive(false);
+		shadow.enabled = true;
+		attackeffect.GetComponent<SpriteRenderer>().enabled = false;
+		CancelInvoke("Queue");
+		InvokeRepeating("Queue",1f,1f);
 	}
 
 	IEnumerator ShowHead()

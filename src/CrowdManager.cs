@@ -118,6 +118,7 @@ public class CrowdManager : MonoBehaviour
             {
                 offlineThiefCount += 1;
                 calThief(0);
+                PlayerDatabase.GetInstance().data.existThief = false;
             }
             LoadThief();
         }

@@ -116,13 +116,14 @@ public class GamePlayManager : MonoBehaviour
 
     /// <summary>
     /// One tap, by the player or the auto-click: taps per click times the click effects go into
-    /// hotness; full packs are sold the way the offline popup sells them (onlineBouns.preGold).
+    /// hotness, over the ClickFryTime ratio (0.8: a pack needs 0.8 of the taps); full packs are sold
+    /// the way the offline popup sells them (onlineBouns.preGold), times the SellGoldRatio.
     /// </summary>
     void Tap()
     {
         Player d = playerDB.data;
         TapsLevel tapsLevel = tapsDB.FindTapsLevelByLevel(d.level);
-        decimal taps = (decimal)tapsDB.FindTapsNumLevelByLevel(d.tapLevel).tapsPreClick * (decimal)ClickFactor();
+        decimal taps = (decimal)tapsDB.FindTapsNumLevelByLevel(d.tapLevel).tapsPreClick * (decimal)ClickFactor() / (decimal)ModifierRatio(Identifier.ClickFryTime);
         d.tapsNum = (sLong)((decimal)d.tapsNum + taps);
         d.clickedtimes_ach = (sLong)((decimal)d.clickedtimes_ach + 1);
         CheckAchievement(AchievementType.TimesofClick, d.clickedtimes_ach);
@@ -142,7 +143,7 @@ public class GamePlayManager : MonoBehaviour
         if (packs != (decimal)d.packsNum)
         {
             for (; packs < (decimal)d.packsNum; packs++) GainChestnut();
-            playerDB.AddGold(gold);
+            playerDB.AddGold(gold * (decimal)ModifierRatio(Identifier.SellGoldRatio));
             // The pot was empty or busy, so PotManager won't call it after the jump.
             if (!jumped) callNewNut();
         }
@@ -292,8 +293,9 @@ public class GamePlayManager : MonoBehaviour
         {
             if (slot.itemLevel <= 0 || slot.curCapacity <= 0) continue;
             gold += AutoGold(slot);
-            // An emptied item shows its maintain button.
-            if (--slot.curCapacity == 0) Messenger.Broadcast<int>("OnUpgradeItemChange", slot.id);
+            // The rows show the capacity as it falls; an emptied item shows its maintain button.
+            slot.curCapacity--;
+            Messenger.Broadcast<int>("OnUpgradeItemChange", slot.id);
         }
         if (gold > 0) playerDB.AddGold(gold);
         Messenger.Broadcast("CountGoldPreSecondForAutoGold");
@@ -311,11 +313,12 @@ public class GamePlayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Effects, the auto-click and the thief protection run out.
+    /// Effects, modifiers, the auto-click and the thief protection run out.
     /// </summary>
     void CountDown(int seconds)
     {
         Player d = playerDB.data;
+        if (currentGame.currentModifiers.RemoveAll(m => m.duration >= 0 && (m.duration -= seconds) <= 0) > 0) UpdateModifiers();
         d.clickGoldInEffect.RemoveAll(e => (e.effect_time -= seconds) <= 0);
         d.autoGoldInEffect.RemoveAll(e => (e.effect_time -= seconds) <= 0);
         d.autoGoldSalesSpeedInEffect.RemoveAll(e => (e.effect_time -= seconds) <= 0);
@@ -410,6 +413,15 @@ public class GamePlayManager : MonoBehaviour
             id = m.id, type = m.type, value = m.value, duration = m.duration,
             endTime = m.duration >= 0 ? now + (long)m.duration : 0
         });
+    }
+
+    /// <summary>
+    /// The ratio that the current modifiers set for id (1 when none sets it).
+    /// </summary>
+    float ModifierRatio(Identifier id)
+    {
+        float v = currentGame.modifiersValue[(int)id];
+        return v == 0 ? 1 : v;
     }
 
     /// <summary>

@@ -27,7 +27,10 @@ public class NetworkManager : MonoBehaviour {
       FacebookRegister((ResponseObject res) => {
         if(res.error != null) return;
         Save(res.returnMessage["login_token"]);
-        if(res.returnMessage["user_save"] != null) LoadSave(res.returnMessage["user_save"]);
+        if(res.returnMessage["user_save"] == null) return;
+        LoadSave(res.returnMessage["user_save"]);
+        // The scene starts again from the loaded saves, so the screen plays them.
+        Application.LoadLevel(Application.loadedLevelName);
       });
     }
   }

@@ -56,6 +56,7 @@ public class UIPlayerShopPanel : MonoBehaviour
 			switch (buttonAction) {
 			case ActionType.Buy:
 				if(playerDB.GetGold() >= currentItem.gold){
+					playerDB.AddGold(-(decimal)currentItem.gold);
 					playerDB.BuyBackground(currentItem);
 				}else{
 					string text = string.Empty;

@@ -108,8 +108,8 @@ namespace Start
             return null;
         }
 
-        // The screen under an object: its active state, then each label's text and each sprite's name below it
-        // (hidden sub-trees are left out; a button whose collider is off, or an animator that is off, is marked).
+        // The screen under an object: its active state, then each label's text, each sprite's name and each OnGUI
+        // text below it (hidden sub-trees are left out; a button whose collider is off, or an animator that is off, is marked).
         static string Show(string path)
         {
             GameObject go = Find(path);
@@ -131,6 +131,15 @@ namespace Start
             else if (l == null && off != "") sb.Append("  " + name + off + "\n");
             Animator an = t.GetComponent<Animator>();
             if (an != null) sb.Append("  " + name + ": animator" + (an.enabled ? "" : " [off]") + "\n");
+            // What an enabled script's OnGUI draws (GUI.Label keeps the text).
+            foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo gui = mb.enabled ? mb.GetType().GetMethod("OnGUI", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+                if (gui == null) continue;
+                GUI.lastLabel = null;
+                gui.Invoke(mb, null);
+                if (GUI.lastLabel != null) sb.Append("  " + name + ": gui \"" + GUI.lastLabel + "\"\n");
+            }
             foreach (Transform ch in t)
                 if (ch.gameObject.activeSelf) Dump(ch, rel == "" ? ch.name : rel + "/" + ch.name, sb);
         }

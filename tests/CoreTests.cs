@@ -66,8 +66,8 @@ namespace Game.Tests
             }
         }
 
-        // J04: a bought item earns its gold every second while its capacity lasts; the per-second labels follow; the
-        // row's Maintain button refills it.
+        // J04: a bought item earns its gold every second while its capacity lasts (its row counting down); the
+        // per-second labels follow; the row's Maintain button refills it.
         [Fact]
         public void ItemsEarnGoldWhileCapacityLasts()
         {
@@ -77,7 +77,8 @@ namespace Game.Tests
                 UpgradeItemSlot slot = PlayerDatabase.GetInstance().data.upgradeItem[0];
                 slot.itemLevel = 2;
                 slot.curCapacity = 3;
-                string s = p.Do("wait 1.5", "show UI/HUD");
+                string s = p.Do("wait 1.5", "show UI/HUD", "show " + Row);
+                Assert.Matches("Capacity: \"[12] / 600\"", s);
                 Assert.Contains("AutoGold: \"2/s\"", s);
                 Assert.Contains("PerSecond: \"2/s\"", s);
                 s = p.Do("wait 4", "show UI/HUD", "show " + Row);
@@ -157,7 +158,7 @@ namespace Game.Tests
                 slots[1].curCapacity = 300;
                 p.Do("tap UI/HUD/UpgradeButton", "wait 1", "tap UI/Up_Upgrade_Panel/Move/MaintainAll", "wait 1");
                 string s = p.Do("show UI/Up_Upgrade_Panel/Move");
-                Assert.Equal(2, s.Split("Capacity: \"600 / 600\"").Length - 1);
+                Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(s, "Capacity: \"(600|599) / 600\"").Count);   // full, then counting down
                 Assert.Contains("MaintainAll: sprite anniu (4) [off]", s);
                 Assert.Contains("not reachable", p.Do("tap UI/Up_Upgrade_Panel/Move/MaintainAll"));
             }

@@ -140,7 +140,8 @@ namespace Game.Tests
             }
         }
 
-        // J34: the social panel's upload sends the save; a fresh install signed up with the same Facebook user loads it.
+        // J34: the social panel's upload sends the save; a fresh install signed up with the same Facebook user loads it
+        // and plays it in the same run (no tutorial over it).
         [Fact]
         public void UploadedSaveLoadsOnFreshInstall()
         {
@@ -151,9 +152,9 @@ namespace Game.Tests
             }
             using (Play p = new Play())
             {
-                p.Do("wait 5");
-                p.Restart();
-                Has("Gold: \"4.3", p.Do("show UI/HUD/Money"));
+                string s = p.Do("wait 5", "show UI/HUD/Money", "show UI/Tutorial");
+                Has("Gold: \"4.3", s);
+                Has("UI/Tutorial inactive", s);
             }
         }
 
@@ -240,7 +241,7 @@ namespace Game.Tests
             using (Play p = Play.Playing())
             {
                 p.Do("wait 5");
-                Assert.Equal("33.3 ms (30 fps)", UnityEngine.GUI.lastLabel);
+                Has("  .: gui \"33.3 ms (30 fps)\"", p.Do("show Managers/FPS"));
                 StringWriter log = new StringWriter();
                 TextWriter stderr = Console.Error;
                 Console.SetError(log);

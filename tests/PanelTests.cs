@@ -31,7 +31,7 @@ namespace Game.Tests
             }
         }
 
-        // J13: a background costs gold (refused when short), then is owned and can be put in use.
+        // J13: a background costs gold (refused when short; its price taken off), then is owned and can be put in use.
         [Fact]
         public void ShopBuysBackgroundForGoldAndEquipsIt()
         {
@@ -42,9 +42,12 @@ namespace Game.Tests
                 Assert.Contains("Label: \"    50\"", p.Do("show UI/Shop/Confirm"));
                 Assert.Contains("Text: \"Not enough gold\"", p.Do("tap UI/Shop/Confirm", "wait 1", "show UI/Popup/MessageBox"));
                 Assert.DoesNotContain(2, PlayerDatabase.GetInstance().data.ownBackground);
-                p.Edit(d => d.gold = 100m);   // a margin for a passing thief
+                p.Edit(d => d.gold = 100m);
+                PlayerDatabase.GetInstance().data.preventThief.thiefTimeCountDown = 180;
                 p.Do(beach);
-                Assert.Contains("Label: \"確認\"", p.Do("tap UI/Shop/Confirm", "wait 1", "show UI/Shop/Confirm"));
+                string bought = p.Do("tap UI/Shop/Confirm", "wait 3", "show UI/Shop/Confirm", "show UI/HUD/Money");
+                Assert.Contains("Label: \"確認\"", bought);
+                Assert.True(bought.Contains("Gold: \"50\""), bought);
                 string s = p.Do("tap UI/Shop/Confirm", "wait 1", "show UI/Shop/Confirm", "show Play_UI/Background_SceneItem");
                 Assert.Contains("Label: \"使用中\"", s);
                 Assert.Contains(".: sprite bg2", s);
@@ -93,6 +96,20 @@ namespace Game.Tests
                 p.Do(OpenMenu);
                 for (int i = 0; i < 10; i++) p.Do("tap Play_UI/Pot/PotSprite");
                 Assert.Matches("Name: \"(Sweet|Honey) chestnut\"", p.Do("wait 3", "show UI/Popup/NewNut"));
+            }
+        }
+
+        // J15: the fire fan's modifier acts while it lasts: a pack needs 0.8 of the taps for 60 s (eight taps sell it).
+        [Fact]
+        public void FireFanActsOnThePotWhileItLasts()
+        {
+            using (Play p = Play.Playing())
+            {
+                string[] eight = Enumerable.Repeat("tap Play_UI/Pot/PotSprite", 8).Append("wait 3").Append("show UI/HUD/Money").ToArray();
+                PlayerDatabase.GetInstance().data.preventThief.thiefTimeCountDown = 180;
+                p.Do(OpenMenu.Concat(new[] { "tap UI/Menu/Content/Bag", "wait 1", "tap UI/Popup/Bag/Type5/InventoryRow(Clone)", "wait 1", "tap UI/Popup/Use/Confirm" }).ToArray());
+                Assert.Contains("Gold: \"10\"", p.Do(eight));
+                Assert.Contains("Hotness: \"8 / 10\"", p.Do(eight.Prepend("wait 60").ToArray()));
             }
         }
 

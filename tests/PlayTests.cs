@@ -95,6 +95,11 @@ namespace Game.Tests
                 Assert.True(money.Contains("Gold: \"110\"") || money.Contains("Gold: \"100\"") && money.Contains("Cash: \"11\""), money);
                 Assert.Contains("Thief(Clone) inactive", p.Do("show Play_UI/Street/Thief(Clone)"));
                 Assert.Contains("Achievement/New: sprite new", p.Do("show UI/Menu"));
+                // The next thief is the same unit, taken again from the pool: he steals and is hit as the first was.
+                decimal gold = PlayerDatabase.GetInstance().GetGold();
+                Assert.Contains("Pack active", Thief(p, "Pack active"));
+                Assert.Equal(gold - 5, PlayerDatabase.GetInstance().GetGold());
+                Assert.Contains("Thief(Clone) inactive", p.Do("tap Play_UI/Street/Thief(Clone)", "wait 3", "show Play_UI/Street/Thief(Clone)"));
             }
         }
 
@@ -127,7 +132,7 @@ namespace Game.Tests
         }
 
         // J08: a thief still on the street when the player left has stolen again by the return: the message
-        // box tells how much.
+        // box tells how much, once.
         [Fact]
         public void ThiefLeftOnStreetIsSettledOnReturn()
         {
@@ -135,11 +140,15 @@ namespace Game.Tests
             {
                 p.Edit(d => d.gold = 100);
                 Thief(p, "Pack active");
-                p.Restart();
-                string box = p.Do("show UI/Popup/MessageBox");
+                // Two seconds away, and no thief due for a while after.
+                System.Action<Player> noThief = d => d.preventThief.thiefTimeCountDown = 600;
+                string box = Away(p, 2, noThief) + p.Do("show UI/Popup/MessageBox");
                 Assert.Contains("MessageBox active", box);
                 Assert.Contains("thieves stole $5 gold", box);
                 Assert.Contains("Gold: \"90\"", p.Do("show UI/HUD/Money"));
+                string again = Away(p, 2, noThief) + p.Do("show UI/Popup/MessageBox", "show UI/HUD/Money");
+                Assert.Contains("MessageBox inactive", again);
+                Assert.Contains("Gold: \"90\"", again);
             }
         }
 
