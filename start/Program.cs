@@ -131,10 +131,10 @@ namespace Start
             else if (l == null && off != "") sb.Append("  " + name + off + "\n");
             Animator an = t.GetComponent<Animator>();
             if (an != null) sb.Append("  " + name + ": animator" + (an.enabled ? "" : " [off]") + "\n");
-            // What an enabled script's OnGUI draws (GUI.Label keeps the text).
+            // What an active, enabled script's OnGUI draws (GUI.Label keeps the text).
             foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
             {
-                MethodInfo gui = mb.enabled ? mb.GetType().GetMethod("OnGUI", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+                MethodInfo gui = mb.enabled && mb.gameObject.activeInHierarchy ? mb.GetType().GetMethod("OnGUI", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
                 if (gui == null) continue;
                 GUI.lastLabel = null;
                 gui.Invoke(mb, null);
