@@ -238,7 +238,7 @@ public class UIMoneyPanel : MonoBehaviour {
                 manageTapsSpeed += Time.deltaTime * TapsSpeed;
                 if (manageTapsSpeed >= 0.5) {
                     manageTapsSpeed = 0;
-                    showTaps = showTaps + 1;
+                    showTaps = showTaps + 1 <= realTaps ? showTaps + 1 : realTaps;
                 }
             }
             else if (realTaps >= showTaps + (realTaps - showTaps) / (decimal)10) {

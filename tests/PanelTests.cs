@@ -109,7 +109,8 @@ namespace Game.Tests
                 PlayerDatabase.GetInstance().data.preventThief.thiefTimeCountDown = 180;
                 p.Do(OpenMenu.Concat(new[] { "tap UI/Menu/Content/Bag", "wait 1", "tap UI/Popup/Bag/Type5/InventoryRow(Clone)", "wait 1", "tap UI/Popup/Use/Confirm" }).ToArray());
                 Assert.Contains("Gold: \"10\"", p.Do(eight));
-                Assert.Contains("Hotness: \"8 / 10\"", p.Do(eight.Prepend("wait 60").ToArray()));
+                Assert.Contains("Hotness: \"3.75 / 10\"", p.Do("tap Play_UI/Pot/PotSprite", "tap Play_UI/Pot/PotSprite", "tap Play_UI/Pot/PotSprite", "wait 3", "show UI/HUD/Money"));
+                Assert.Contains("Hotness: \"8.75 / 10\"", p.Do(eight.Skip(3).Prepend("wait 60").ToArray()));
             }
         }
 
