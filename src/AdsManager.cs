@@ -25,6 +25,7 @@ public class AdsManager : MonoBehaviour {
 	}
 	
 	void Awake () {
+		instance = this;
 		init = false;
 		initAD();
 		Messenger.AddListener <int>("ShowAd",GenerateAd);

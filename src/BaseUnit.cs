@@ -98,9 +98,9 @@ public class BaseUnit : MonoBehaviour {
 				rb = gameObject.AddComponent<Rigidbody>();
 			else
 				rb = rigidbody;
+			rb.useGravity = false;
 		}
 		
-		rb.useGravity = false;
 		walkSpeed = moveSpeed;
 
 		Messenger.AddListener("Queue",Queue);

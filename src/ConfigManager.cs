@@ -98,6 +98,7 @@ public class ConfigManager : MonoBehaviour
 	{
 		if (!ProtobufProxy.CheckFileExist (path)) {
 			data = defaultData;
+			ChangeBGM (data.backgroundMusic);
 		} else {
 			data = ProtobufProxy.Load<Config> (path);
 			ChangeBGM (data.backgroundMusic);

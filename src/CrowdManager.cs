@@ -206,6 +206,7 @@ public class CrowdManager : MonoBehaviour
 
     public void Save()
     {
+        PlayerDatabase.GetInstance().data.existThief = false;
         for (int i = 0; i < currentObject.Count; i++)
         {
             BaseUnit tempBase = currentObject[i].GetComponent<BaseUnit>();

@@ -219,6 +219,9 @@ public class ChestnutPack
     public ChestnutPack DeepClone()
     {
         ChestnutPack newPack = new ChestnutPack();
+        newPack.packGroup = packGroup;
+        newPack.packitemID = packitemID;
+        newPack.packAmount = packAmount;
         newPack.chestnutID = new List<int>();
         foreach (int newID in chestnutID)
         {

@@ -21,7 +21,7 @@ public class HudtextController : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Adds a white label showing the value and places it at the target's world position.
+	/// Adds a white label showing the value and places it where the target shows through the UI camera.
 	/// </summary>
 	public void SpawnHudText(long value)
 	{
@@ -30,6 +30,6 @@ public class HudtextController : MonoBehaviour {
 		Vector3 pos = gameCamera.WorldToViewportPoint(target.position);
 		
 		Transform t = label.transform;
-		t.position = target.position;
+		t.position = uiCamera.ViewportToWorldPoint(pos);
 	}
 }

@@ -81,6 +81,8 @@ public class LanguageDatabase : MonoBehaviour
 		}
 		else{
 			LanguageChange();
+			if (language != null && language.type == playerDB.data.languageType)
+				return FindLabelTextByID(gameObjectId, labelID);
 		}
 		return null;
 	}

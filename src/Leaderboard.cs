@@ -31,7 +31,7 @@ public class Leaderboard : MonoBehaviour {
 			Debug.Log ("Authenticated, checking achievements");
 
 			// Request loaded high scores
-			Social.LoadScores (leaderboardName, scores => {
+			Social.LoadScores (leaderboardID, scores => {
 				// An empty result is only logged.
 				if (scores.Length > 0) {
 					Debug.Log ("Received " + scores.Length + " scores");
@@ -51,7 +51,7 @@ public class Leaderboard : MonoBehaviour {
 	/// Opens the Play Games leaderboard UI for the ID string passed here.
 	/// </summary>
 	void OnClick(){
-		PlayGamesPlatform.Instance.ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+		PlayGamesPlatform.Instance.ShowLeaderboardUI (leaderboardID);
 	}
 
 	/// <summary>

@@ -35,12 +35,15 @@ static public class Messenger
 	static public void AddListener<T, U>(string eventType, Callback<T, U> handler) { Add(eventType, handler); }
 	static public void AddListener<T, U, V>(string eventType, Callback<T, U, V> handler) { Add(eventType, handler); }
 
-	static public void RemoveListener<T>(string eventType, Callback<T> handler)
+	static void Remove(string eventType, Delegate handler)
 	{
 		Delegate d;
 		if (eventTable.TryGetValue((eventType, handler.GetType()), out d))
 			eventTable[(eventType, handler.GetType())] = Delegate.Remove(d, handler);
 	}
+
+	static public void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
+	static public void RemoveListener<T>(string eventType, Callback<T> handler) { Remove(eventType, handler); }
 
 	static public void Broadcast(string eventType)
 	{

@@ -126,5 +126,6 @@ public class NetworkDriver
 			return;
 		req.run.Abort ();
 		req.connection.Dispose ();
+		requestList.Remove (req);
 	}
 }

@@ -1200,9 +1200,10 @@ public class PlayerDatabase : ShowDelegateEditor
 
     public void SellItems(int slotIndex, int amount)
     {
+        ItemSlot slot = data.ownItem[slotIndex];
         for (int i = 0; i < amount; i++)
         {
-            if (data.ownItem[slotIndex].amount > 0)
+            if (slot.amount > 0)
             {
                 SellItem(slotIndex, false);
             }

@@ -80,6 +80,7 @@ public class PotManager : MonoBehaviour {
       spriteName = initSprite;
       break;
     }
+    nutTemp.transform.GetChild(0).GetComponent<UISprite>().spriteName = spriteName;
 
     var n = nutTemp.GetComponent<NutObject>();
     n.topTarget = topTarget;

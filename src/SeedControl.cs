@@ -117,6 +117,7 @@ public class SeedControl : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
 		// reset the velocity to stop object jump
 		rigidbody2D.velocity = Vector2.zero;
+        isJumping = false;
     }
 
     public void FastForward()
@@ -136,7 +137,7 @@ public class SeedControl : MonoBehaviour {
 
     private IEnumerator JumpToBucketCoroutine()
     {
-        collider.isTrigger = true;
+        collider2D.isTrigger = true;
 		// collosion animation
 		yield return StartCoroutine(CollisionAnimation());
 

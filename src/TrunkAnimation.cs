@@ -23,7 +23,7 @@ public class TrunkAnimation : MonoBehaviour {
 	/// rotation of zero. AngleAxis takes degrees, so 0.03 peaks at 0.09 degrees on each side.
 	/// </summary>
 	IEnumerator AnimationCoroutine () {
-		randomNumber = Random.Range(mixRotation, maxRotation);
+		float randomNumber = Random.Range(mixRotation, maxRotation);
 		left = new Vector3(0,0,-randomNumber);
 		right = new Vector3(0,0,randomNumber);
 		for(int i = 0; i < 3; i++)

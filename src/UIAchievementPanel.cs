@@ -87,9 +87,9 @@ public class UIAchievementPanel : MonoBehaviour {
 	}
 
 	private void checkMove(){
-		// Snaps when x momentum is at or below 0.1 but not exactly zero, and no drag is in
+		// Snaps when x momentum is at most 0.1 either way but not exactly zero, and no drag is in
 		// progress.
-		if(tableList.GetComponent<UIScrollView>().currentMomentum.x <= 0.1f){
+		if(Mathf.Abs(tableList.GetComponent<UIScrollView>().currentMomentum.x) <= 0.1f){
 			if(tableList.GetComponent<UIScrollView>().currentMomentum.x != 0){
 				if(!tableList.GetComponent<UIScrollView>().isDragging){
 					doSomething();

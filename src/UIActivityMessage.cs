@@ -54,7 +54,7 @@ public class UIActivityMessage : MonoBehaviour {
             else if (confirmButtonType == ConfirmButtonType.payDiamond)
             {
               
-                if (playerDatabase.data.cash >= payDiamond)
+                if (playerDatabase.data.cash >= (playerDatabase.data.isTutorial && TutorialManager.GetInstance().tutorialStep == TutorialStep.Step10 ? 2 : payDiamond))
                 {
                     if (playerDatabase.data.isTutorial)
                     {
@@ -298,6 +298,8 @@ public class UIActivityMessage : MonoBehaviour {
                 AdLabel.text = msg;
                 confirmLabel.text = msg;
                 numOfPayDiamond.text = 2 + string.Empty;
+                confirm.collider.enabled = PlayerDatabase.GetInstance().GetCash() >= 2;
+                confirm.gameObject.GetComponent<UISprite>().spriteName = confirm.collider.enabled ? "anniu (1)" : "anniu (4)";
             }
         }
 

@@ -22,9 +22,9 @@ public class UIButtonLabelChange : MonoBehaviour {
 		if (gameObjectID != -1) {
 						languageDB = LanguageDatabase.GetInstance ();
             labelTextData = languageDB.FindLabelTextByID(gameObjectID, labelID);
-            while (labelTextData == null)
+            if (labelTextData == null)
             {
-                labelTextData = languageDB.FindLabelTextByID(gameObjectID, labelID);
+                return;
             }
 						label.text = labelTextData.labelText;
 			

@@ -34,6 +34,7 @@ public class UIFriendList : MonoBehaviour {
 			{
 				Destroy(g);
 			}
+			gridList.Clear();
 			// Rows are built only when the response carries an _id.
 			if(res.returnMessage["_id"] != null){
 				for(int i = 0; i < res.returnMessage["friends"].Count; i++)

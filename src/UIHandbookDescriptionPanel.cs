@@ -44,7 +44,7 @@ public class UIHandbookDescriptionPanel : MonoBehaviour
     {
         gameObject.SetActive(true);
         Chestnut chestnut = ChestnutDatabase.GetInstance().FindItemByID(id);
-        this.chestnut.spriteName = chestnut.id.ToString();
+        this.chestnut.spriteName = chestnut.iconName;
         description.text = chestnut.description;
         title.text = "No." + chestnut.id.ToString() + " " + chestnut.name;
         value.text = "Gold: " + chestnut.gold.ToString();

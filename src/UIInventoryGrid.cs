@@ -86,6 +86,12 @@ public class UIInventoryGrid : MonoBehaviour {
 		Messenger.Broadcast<int> ("ShowUsePanel", currentItem.id);
 	}
 
+	void OnDestroy(){
+		Messenger.RemoveListener<int> ("OnItemAmountChange",OnItemChange);
+		Messenger.RemoveListener("isEquip", isEquip);
+		Messenger.RemoveListener<int>("isUnequip", isUnequip);
+	}
+
 	public void OnItemChange(int id){
 		// Only the row showing that item updates its count.
 		if (id != currentItem.id) {

@@ -32,7 +32,6 @@ public class UIMananger : MonoBehaviour {
         Messenger.AddListener("CloseActivity",CloseActivity);
 		Messenger.AddListener("ShowStyling",ShowStyling);
 		Messenger.AddListener("ShowConfig",ShowConfig);
-		Messenger.AddListener("DisableAllPopupPanel",DisableAllPopupPanel);
 		Messenger.AddListener("CloseRawChestnutPanel",DisableAllPopupPanel);
 	}
 

@@ -220,6 +220,10 @@ public class UIMenuPanel : MonoBehaviour
 			addCashCollider.enabled = false;
 			upgradeItemCollider.enabled = true;
 			
+		} else if (TutorialManager.GetInstance ().tutorialStep == TutorialStep.Step16) {
+			addCashCollider.enabled = true;
+			upgradeItemCollider.enabled = false;
+			
 		} else {
 			
 			addCashCollider.enabled = false;

@@ -386,7 +386,7 @@ public class UIMoneyPanel : MonoBehaviour {
 
     /// <summary>
     /// Scales by thousands to K, M, B, T, q or Q. Values under 1000 show as plain integers and
-    /// bypass compareStr.
+    /// clear compareStr.
     /// </summary>
     void formatGold(decimal curShowGold, bool stopGoldChange) {
         string tag = string.Empty;
@@ -443,6 +443,7 @@ public class UIMoneyPanel : MonoBehaviour {
         else if (curShowGold >= 0) {
             tag = string.Empty;
             gold.text = curShowGold.ToString();
+            compareStr = string.Empty;
             return;
         }
 
@@ -458,20 +459,20 @@ public class UIMoneyPanel : MonoBehaviour {
 
         // Each pass formats caluGold again with one fewer decimal place, rounding rather than
         // cutting, to drop trailing zeros: "1.200" becomes "1.20", then "1.2". At most five
-        // passes.
-        if (slotStr.EndsWith("0")) {
+        // passes, stopping once the point is gone.
+        if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
             slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
 
-            if (slotStr.EndsWith("0")) {
+            if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
                 slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
 
-                if (slotStr.EndsWith("0")) {
+                if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
                     slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
 
-                    if (slotStr.EndsWith("0")) {
+                    if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
                         slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
 
-                        if (slotStr.EndsWith("0")) {
+                        if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
                             slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
                         }
                     }
@@ -485,9 +486,9 @@ public class UIMoneyPanel : MonoBehaviour {
             formatValue = slotStr;
         }
 
-        // The label is rewritten only when compareStr differs from the trimmed text.
-        if (!compareStr.Equals(slotStr)) {
-            compareStr = formatValue;
+        // The label is rewritten only when compareStr differs from the trimmed text with its suffix.
+        if (!compareStr.Equals(slotStr + tag)) {
+            compareStr = formatValue + tag;
             gold.text = formatValue + tag;
         }
     }

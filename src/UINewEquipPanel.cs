@@ -141,7 +141,7 @@ public class UINewEquipPanel : MonoBehaviour {
 	private
 	void	checkMove(){
 		Vector3 _vector = tableList.GetComponent<UIScrollView>().currentMomentum;
-		if(_vector.x<=0.1f)
+		if(Mathf.Abs(_vector.x)<=0.1f)
 			if(tableList.GetComponent<UIScrollView>().currentMomentum.x!=0&&tableList.GetComponent<UIScrollView>().isDragging!=true){
 				doSomething();
 			}

@@ -93,7 +93,7 @@ public class UINewGardenPanel : MonoBehaviour
 	{
 		if (!isMovingToCN) {
 			Vector3 momentum = tableList.GetComponent<UIScrollView> ().currentMomentum;
-			if (momentum.x <= 0.1F) {
+			if (Mathf.Abs (momentum.x) <= 0.1F) {
 				if (tableList.GetComponent<UIScrollView> ().currentMomentum.x != 0 && !tableList.GetComponent<UIScrollView> ().isDragging) {
 					doSomething ();
 				}

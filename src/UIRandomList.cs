@@ -34,6 +34,7 @@ public class UIRandomList : MonoBehaviour {
 		foreach(GameObject obj in gridList){
 			Destroy(obj);
 		}
+		gridList.Clear();
 
 		//create request list
 		for(int i = 0;i<res.returnMessage.Count;i++){

@@ -34,6 +34,7 @@ public class UIRequestList : MonoBehaviour {
 		foreach(GameObject obj in gridList){
 			Destroy(obj);
 		}
+		gridList.Clear();
 		//no request
 		if(res.returnMessage["_id"] == null){
 			return;

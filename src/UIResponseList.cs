@@ -31,6 +31,7 @@ public class UIResponseList : MonoBehaviour {
 		foreach (GameObject grid in gridList){
 			Destroy (grid);
 		}
+		gridList.Clear ();
 		
 		if (res.returnMessage["_id"] == null)
 			return;

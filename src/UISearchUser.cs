@@ -24,6 +24,8 @@ public class UISearchUser : MonoBehaviour {
 	
 	IEnumerator SearchUserCoroutine(){
 		yield return new WaitForSeconds(0.5f);
+		while (isSearching)
+			yield return null;
 		SearchUser();
 	}
 	
@@ -34,6 +36,7 @@ public class UISearchUser : MonoBehaviour {
 		foreach(GameObject grid in gridList){
 			Destroy (grid);
 		}
+		gridList.Clear ();
 		isSearching = true;
 		loading.SetActive (true);
 		networkManager.SearchUser (searchField.value,Callback);

@@ -30,7 +30,7 @@ public class UISimpleMessageBox : MonoBehaviour {
 		if(greyObject.activeSelf && !gameObject.activeSelf){
 			greyIsExist = true;
 		}
-		else
+		else if(!isActive)
 		{
 			Messenger.Broadcast("GreyBackground");
 			greyIsExist = false;

@@ -135,7 +135,7 @@ public class UIStylePanel : MonoBehaviour {
 
     void checkMove()
     {   
-        if (tableList.GetComponent<UIScrollView>().currentMomentum.x <= 0.1f) 
+        if (Mathf.Abs(tableList.GetComponent<UIScrollView>().currentMomentum.x) <= 0.1f) 
         {
             if (tableList.GetComponent<UIScrollView>().currentMomentum.x != 0 && !tableList.GetComponent<UIScrollView>().isDragging)
             {                

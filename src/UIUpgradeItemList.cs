@@ -75,4 +75,10 @@ public class UIUpgradeItemList : MonoBehaviour
 		void Update ()
 		{
 		}
+
+		void OnDestroy ()
+		{
+		Messenger.RemoveListener<int> ("OnLockUpgradeItem",OnLockUpgradeItem);
+		Messenger.RemoveListener( "reset", reset );
+		}
 }

@@ -110,7 +110,7 @@ public class facebook : MonoBehaviour
         {
             var responseObject = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
             object id = 0;
-            if (responseObject.TryGetValue("cancelled", out id))
+            if (responseObject == null || responseObject.TryGetValue("cancelled", out id))
             {
                 print("Request cancelled");
             }

@@ -19,13 +19,13 @@ public class SmokeSpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns once every 0.75 seconds for as long as this object runs coroutines.
+    /// Spawns once every smokerate seconds for as long as this object runs coroutines.
     /// </summary>
     IEnumerator Repeat()
     {
         while (true)
         {
-            yield return new WaitForSeconds(0.75f);
+            yield return new WaitForSeconds(smokerate);
             SpawnSmoke();
         }
     }

@@ -169,7 +169,8 @@ namespace Game.Tests
             }
         }
 
-        // J28: in a Traditional Chinese game the garden shows chestnut names and labels in that language.
+        // J28: in a Traditional Chinese game the garden shows chestnut names and labels in that language; a label
+        // looked up right after a switch comes in the new language.
         [Fact]
         public void LanguageFollowsPlayer()
         {
@@ -179,6 +180,8 @@ namespace Game.Tests
                 string s = p.Do(Menu, "wait 1", "tap UI/Menu/Content/Garden", "wait 2", "show UI/Garden");
                 Assert.Contains("Name: \"普通栗子\"", s);
                 Assert.Contains("Quantity: \"擁有：0\"", s);
+                PlayerDatabase.GetInstance().data.languageType = LanguageType.English;
+                Assert.Equal("New chestnut!", LanguageDatabase.GetInstance().FindLabelTextByID(23, 38)?.labelText);
             }
         }
 
@@ -200,10 +203,16 @@ namespace Game.Tests
             }
         }
 
-        // J30: music and sound volume and notifications off are saved and loaded again.
+        // J30: the first start plays music at the default volume; music and sound volume and notifications off are
+        // saved and loaded again.
         [Fact]
         public void SettingsSaved()
         {
+            using (Play fresh = new Play())
+            {
+                fresh.Do("wait 5");
+                Assert.Equal(0.8f, ConfigManager.GetInstance().BGMSource.volume);
+            }
             using (Play p = Play.Playing())
             {
                 string s = p.Do(Menu, "wait 1", "tap UI/Menu/Content/Setting", "wait 1", "type UI/Popup/Config/Music 0.3",

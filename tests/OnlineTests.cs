@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         // J33: the social panel's lists load on its first opening; search by name, add a friend, the request list
-        // shows it and its cancel removes it.
+        // shows it and its cancel removes it; of searches sent at once that allow no repeat only the last is answered.
         [Fact]
         public void SocialPanelSearchAddAndCancelRequest()
         {
@@ -113,6 +113,12 @@ namespace Game.Tests
                 Has("Name: \"Player b" + n + "\"", p.Do("tap UI/Social/Move/Refresh", "wait 1", "show UI/Social/Move/Requests"));
                 Has("取消成功", p.Do("tap UI/Social/Move/Requests" + Row + "Add", "wait 1", Box));
                 HasNot("Player b", p.Do("show UI/Social/Move/Requests"));
+                int answers = 0;
+                NetworkDriver driver = new NetworkDriver(new ChestnutServerConfig());
+                for (int i = 0; i < 3; i++)   // without allowRepeat, each aborts the one before
+                    driver.PostForm(new RequestObject { actionName = "search_user", form = new UnityEngine.WWWForm(), allowRepeat = false }, r => answers++);
+                p.Do("wait 1");
+                Assert.Equal(1, answers);
             }
         }
 
@@ -204,7 +210,7 @@ namespace Game.Tests
             }
         }
 
-        // J36: the social panel's leaderboard opens Play Games' board; analytics sends its events 10 s after the start.
+        // J36: the social panel's leaderboard opens Play Games' board (its leaderboardID); analytics sends its events 10 s after the start.
         [Fact]
         public void LeaderboardAndAnalytics()
         {
@@ -215,7 +221,7 @@ namespace Game.Tests
                 Console.SetOut(log);
                 try { p.Do(Lines(Open + "|tap UI/Social/Move/Leaderboard|wait 11")); }
                 finally { Console.SetOut(stdout); }
-                Has("PlayGames: ShowLeaderboardUI", log.ToString());
+                Has("PlayGames: ShowLeaderboardUI " + UnityEngine.GameObject.Find("UI/Social/Move/Leaderboard").GetComponent<Leaderboard>().leaderboardID + "\n", log.ToString());
                 Has("GoogleAnalytics: LogEvent Gold / You have / In Level1 / 0", log.ToString());
             }
         }

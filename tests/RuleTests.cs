@@ -125,7 +125,7 @@ namespace Game.Tests
                 Assert.Contains("Gold: \"40\"", p.Do("tap UI/Notices/OfflineBonus", "wait 3", "show UI/HUD/Money"));   // 30 taps: 3 packs
                 Assert.False(PlayerDatabase.GetInstance().data.autoClickPot.isAutoClickPot);
                 Away(p, 12000, d => { d.autoClickPot.isAutoClickPot = d.autoClickPot.isUnlimit = true; d.autoClickPot.autoClickPotCountTime = 9999; });
-                Assert.Equal(12000m, GamePlayManager.GetInstance().getOfflinTap());
+                Assert.InRange(GamePlayManager.GetInstance().getOfflinTap(), 12000m, 12001m);   // the wall clock may tick between quit and start
                 Assert.True(PlayerDatabase.GetInstance().data.autoClickPot.isAutoClickPot);
             }
         }

@@ -45,7 +45,7 @@ public class Camera : Behaviour {
 		var d = transform.InverseTransformPoint(p); var s = transform.lossyScale; d = Vector3.Scale(d, s);
 		return new Vector3(d.x / (2 * orthographicSize * aspect) + 0.5f, d.y / (2 * orthographicSize) + 0.5f, d.z);
 	}
-	Vector3 ViewportToWorldPoint(Vector3 v) {
+	public Vector3 ViewportToWorldPoint(Vector3 v) {
 		var s = transform.lossyScale;
 		var d = new Vector3((v.x - 0.5f) * 2 * orthographicSize * aspect, (v.y - 0.5f) * 2 * orthographicSize, v.z);
 		return transform.TransformPoint(new Vector3(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0, s.z != 0 ? d.z / s.z : 0));
