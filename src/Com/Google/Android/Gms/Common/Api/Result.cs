@@ -7,6 +7,6 @@ namespace Com.Google.Android.Gms.Common.Api {
 	/// The constraint guarantees onResult can read getStatus from any result.
 	/// </summary>
 	public interface ResultCallback<R> where R : Result {
-		void onResult(R arg_Result_1);
+		void onResult(R result);
 	}
 }

@@ -3,7 +3,7 @@ namespace Com.Google.Android.Gms.Games.Stats {
 		/// <summary>
 		/// The stats are not returned directly. They arrive later through the pending result.
 		/// </summary>
-		Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+		Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
 	}
 
 	public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result {
