@@ -52,8 +52,7 @@ public class NetworkManager : MonoBehaviour {
     saveJson.player = PlayerDatabase.GetInstance().data;
     saveJson.gameData = GamePlayManager.GetInstance().currentGame;
 
-    string serializeJson = JsonConvert.SerializeObject(saveJson);
-    return serializeJson;
+    return JsonConvert.SerializeObject(saveJson);
   }
 
   public void UpdateSave() {
