@@ -28,10 +28,10 @@ public class HandbookDescription : MonoBehaviour {
 		DisablePanel ();
 	}
 	
-	void Show(Chestnut a) {
-		icon.spriteName = a.iconName;
-		name.text = a.name;
-		description.text = a.description;
+	void Show(Chestnut chestnut) {
+		icon.spriteName = chestnut.iconName;
+		name.text = chestnut.name;
+		description.text = chestnut.description;
 		gameObject.SetActive (true);
 		// Rewinding the tween before enabling it replays the scale animation on every show, not
 		// just the first.
