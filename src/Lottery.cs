@@ -14,7 +14,7 @@ public class Lottery : MonoBehaviour {
 	public GameObject tree2;
 
 	private bool isInit = false;
-	private TweenAlpha a;
+	private TweenAlpha backgroundFade;
 	private bool onClicked=false;
 	public GameObject MenuPanel;
 
@@ -42,11 +42,11 @@ public class Lottery : MonoBehaviour {
 				tree2.SetActive(false);
 				animation.SetActive (true);
 				animation.GetComponent<Animator> ().Play ("Tree_blue");
-				// a is created in ShowLottery, so a button click must come after the first
+				// backgroundFade is created in ShowLottery, so a button click must come after the first
 				// ShowLottery.
-				a.ResetToBeginning();
-				a.style =UITweener.Style.Once;
-				a.enabled=true;
+				backgroundFade.ResetToBeginning();
+				backgroundFade.style =UITweener.Style.Once;
+				backgroundFade.enabled=true;
 			}
 		};
 		
@@ -57,8 +57,8 @@ public class Lottery : MonoBehaviour {
 				tree2.SetActive(false);
 				animation.SetActive (true);
 				animation.GetComponent<Animator> ().Play ("Tree_orange");
-				a.ResetToBeginning();
-				a.enabled=true;
+				backgroundFade.ResetToBeginning();
+				backgroundFade.enabled=true;
 				onClicked=true;
 			}
 		};
@@ -70,8 +70,8 @@ public class Lottery : MonoBehaviour {
 				tree2.SetActive(false);
 				animation.SetActive (true);
 				animation.GetComponent<Animator> ().Play ("Tree_yellow");
-				a.ResetToBeginning();
-				a.enabled=true;
+				backgroundFade.ResetToBeginning();
+				backgroundFade.enabled=true;
 				onClicked=true;
 			}
 		};
@@ -83,8 +83,8 @@ public class Lottery : MonoBehaviour {
 				tree2.SetActive(false);
 				animation.SetActive (true);
 				animation.GetComponent<Animator> ().Play ("Tree_red");
-				a.ResetToBeginning();
-				a.enabled=true;
+				backgroundFade.ResetToBeginning();
+				backgroundFade.enabled=true;
 				onClicked=true;
 			}
 		};
@@ -96,8 +96,8 @@ public class Lottery : MonoBehaviour {
 				tree2.SetActive(false);
 				animation.SetActive (true);
 				animation.GetComponent<Animator> ().Play ("Tree_green");
-				a.ResetToBeginning();
-				a.enabled=true;
+				backgroundFade.ResetToBeginning();
+				backgroundFade.enabled=true;
 				onClicked=true;
 			}
 		};
@@ -109,14 +109,14 @@ public class Lottery : MonoBehaviour {
 	void ShowLottery() {
 		// The background fade (alpha 1 to 0 over 0.5 s) is added on the first show and reused
 		// afterwards.
-		if (a == null) {
+		if (backgroundFade == null) {
 			//add alpha animation on background
-			a = background.AddComponent<TweenAlpha>();
-			a.enabled=false;
-			a.from = 1;
-			a.to = 0;
-			a.duration =0.5f;
-			a.style =UITweener.Style.Once;
+			backgroundFade = background.AddComponent<TweenAlpha>();
+			backgroundFade.enabled=false;
+			backgroundFade.from = 1;
+			backgroundFade.to = 0;
+			backgroundFade.duration =0.5f;
+			backgroundFade.style =UITweener.Style.Once;
 		}
 		onClicked = false;
 		//change alpha to 1 in case that this lottery is called again.
