@@ -71,9 +71,9 @@ public class LanguageDatabase : MonoBehaviour
 		if (language != null && language.type == playerDB.data.languageType) {
 			foreach(LabelSet item in language.labelSet){
 				if (item.gameObjectID == gameObjectId) {
-					foreach(LabelText item2 in item.totalLabel){
-						if (item2.labelID == labelID) {
-							return item2;
+					foreach(LabelText label in item.totalLabel){
+						if (label.labelID == labelID) {
+							return label;
 						}
 					}
 				}
