@@ -90,12 +90,12 @@ public class onlineBouns : MonoBehaviour
                 // out.
                 if ((decimal)packLevel.targetPacks > (decimal)newPackNum + (decimal)playerDB.data.packsNum)
                 {
-                    sLong newGoldDecimal = (sLong)(decimal)0;
+                    sLong newGoldDecimal = (sLong)0;
                     for (int i = 0; i < newPackNum; i++)
                     {
                         {
                             playerDB.data.tapsNum = (sLong)((decimal)playerDB.data.tapsNum - (decimal)curTapsLevel.targetTapsPrePack);
-                            playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + (decimal)1);
+                            playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + 1);
                             newGoldDecimal = (sLong)((decimal)newGoldDecimal + (decimal)curTapsLevel.goldsPrePack);
                         }
                     }
@@ -104,12 +104,12 @@ public class onlineBouns : MonoBehaviour
                 else if ((decimal)packLevel.targetPacks <= (decimal)newPackNum + (decimal)playerDB.data.packsNum)
                 {
                     int num = (int)((decimal)packLevel.targetPacks - (decimal)playerDB.data.packsNum);
-                    sLong newGoldDecimal = (sLong)(decimal)0;
+                    sLong newGoldDecimal = (sLong)0;
                     for (int i = 0; i < num; i++)
                     {
                         {
                             playerDB.data.tapsNum = (sLong)((decimal)playerDB.data.tapsNum - (decimal)curTapsLevel.targetTapsPrePack);
-                            playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + (decimal)1);
+                            playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + 1);
                             newGoldDecimal = (sLong)((decimal)newGoldDecimal + (decimal)curTapsLevel.goldsPrePack);
                         }
                     }
@@ -120,12 +120,12 @@ public class onlineBouns : MonoBehaviour
             } 
             else
             {
-                sLong newGoldDecimal = (sLong)(decimal)0;
+                sLong newGoldDecimal = (sLong)0;
                 for (int i = 0; i < newPackNum; i++)
                 {
                     {
                         playerDB.data.tapsNum = (sLong)((decimal)playerDB.data.tapsNum - (decimal)curTapsLevel.targetTapsPrePack);
-                        playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + (decimal)1);
+                        playerDB.data.packsNum = (sLong)((decimal)playerDB.data.packsNum + 1);
                         newGoldDecimal = (sLong)((decimal)newGoldDecimal + (decimal)curTapsLevel.goldsPrePack);
                     }
                 }
@@ -135,7 +135,7 @@ public class onlineBouns : MonoBehaviour
 
         // Switches the nut button once the leftover taps reach a third of a pack's cost, and only
         // if the nut has not changed yet. With a cost of 90, 30 leftover taps are enough.
-        if ((decimal)playerDB.data.tapsNum >= (decimal)TapsDatabase.GetInstance().FindTapsLevelByLevel(playerDB.data.level).targetTapsPrePack / (decimal)3 && !playerDB.data.nutChanged)
+        if ((decimal)playerDB.data.tapsNum >= (decimal)TapsDatabase.GetInstance().FindTapsLevelByLevel(playerDB.data.level).targetTapsPrePack / 3 && !playerDB.data.nutChanged)
         {
             GameManagerGameObject.GetComponent<GamePlayManager>().nutButtonChange();
         }
