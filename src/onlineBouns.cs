@@ -103,9 +103,9 @@ public class onlineBouns : MonoBehaviour
                 }
                 else if ((decimal)packLevel.targetPacks <= (decimal)newPackNum + (decimal)playerDB.data.packsNum)
                 {
-                    int num = (int)((decimal)packLevel.targetPacks - (decimal)playerDB.data.packsNum);
+                    int packsToNextLevel = (int)((decimal)packLevel.targetPacks - (decimal)playerDB.data.packsNum);
                     sLong newGoldDecimal = (sLong)0;
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < packsToNextLevel; i++)
                     {
                         {
                             playerDB.data.tapsNum = (sLong)((decimal)playerDB.data.tapsNum - (decimal)curTapsLevel.targetTapsPrePack);
