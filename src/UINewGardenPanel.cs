@@ -144,9 +144,9 @@ public class UINewGardenPanel : MonoBehaviour
 		GetComponent<Collider> ().enabled = false;
 
 		isMovingToCN = true;
-		float currentY = tableList.GetComponent<UINewGardenList> ().gridObjectList [0].transform.localPosition.x;
-		float targetY = tableList.GetComponent<UINewGardenList> ().gridObjectList [curNut.id - 1].transform.localPosition.x;
-		tableList.GetComponent<SpringPanel> ().target.x = currentY - targetY;
+		float currentX = tableList.GetComponent<UINewGardenList> ().gridObjectList [0].transform.localPosition.x;
+		float targetX = tableList.GetComponent<UINewGardenList> ().gridObjectList [curNut.id - 1].transform.localPosition.x;
+		tableList.GetComponent<SpringPanel> ().target.x = currentX - targetX;
 		tableList.GetComponent<SpringPanel> ().enabled = true;
 
 	}
@@ -156,15 +156,15 @@ public class UINewGardenPanel : MonoBehaviour
 		tableList.GetComponent<UIScrollView>().enabled = false;
 		isMovingToCN = true;
 		tableList.GetComponent<SpringPanel>().enabled =false;
-		float currentY = tableList.GetComponent<UINewGardenList>().gridObjectList[0].transform.localPosition.x;
-		float targetY = tableList.GetComponent<UINewGardenList>().gridObjectList[curNut.id-1].transform.localPosition.x;
-		float target = currentY - targetY;
+		float currentX = tableList.GetComponent<UINewGardenList>().gridObjectList[0].transform.localPosition.x;
+		float targetX = tableList.GetComponent<UINewGardenList>().gridObjectList[curNut.id-1].transform.localPosition.x;
+		float target = currentX - targetX;
 		Vector3 goTarget = tableList.transform.localPosition;
 		goTarget.x = target;
 		tableList.transform.localPosition = goTarget;
 		Vector2 offset = tableList.transform.localPosition;
-		float tempY = offset.x;
-		offset.x =tempY*(-1);
+		float tempX = offset.x;
+		offset.x =tempX*(-1);
 		tableList.GetComponent<UIPanel>().clipOffset = offset;
 		GetComponent<UIPanel>().Invalidate(true);
 	}
