@@ -127,13 +127,13 @@ public class UINewEquipPanel : MonoBehaviour {
 		
 		sizeX = ListGroup.GetComponent<UINewEquipList>().gridList[_itemTypeValue][0].transform.localPosition.x - tableList.transform.GetChild(0).FindChild(digits).gameObject.transform.localPosition.x;
 		
-		Vector3 _localScale = tableList.transform.localPosition;
-		_localScale.x = sizeX;
-		tableList.transform.localPosition = _localScale;
-		Vector2 _V2 = (Vector2)tableList.transform.localPosition;
-		float temp = _V2.x;
-		_V2.x = temp*-1;
-		tableList.GetComponent<UIPanel>().clipOffset = _V2;
+		Vector3 _localPosition = tableList.transform.localPosition;
+		_localPosition.x = sizeX;
+		tableList.transform.localPosition = _localPosition;
+		Vector2 _clipOffset = (Vector2)tableList.transform.localPosition;
+		float temp = _clipOffset.x;
+		_clipOffset.x = temp*-1;
+		tableList.GetComponent<UIPanel>().clipOffset = _clipOffset;
 		
 		GetComponent<UIPanel>().Invalidate(true);
 	}
