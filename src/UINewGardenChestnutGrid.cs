@@ -10,7 +10,7 @@ public class UINewGardenChestnutGrid : MonoBehaviour {
 	private	PlayerDatabase					playerDB;
 	//初始状态
 	private	bool							isInit;
-	private int 	j;
+	private int 	index;
 	
 	// Use this for initialization
 	void Start (){
@@ -28,7 +28,7 @@ public class UINewGardenChestnutGrid : MonoBehaviour {
 	
 	void OnEnable(){
 		if(chestnut != null && chestnut.id != 0){
-			SetLayout(this.chestnut,this.j);
+			SetLayout(this.chestnut,this.index);
 		}
 	}
 	
@@ -44,7 +44,7 @@ public class UINewGardenChestnutGrid : MonoBehaviour {
 	
 	public	void	SetLayout(Chestnut a,int i){
 		Init();
-		this.j = i;
+		this.index = i;
 		if(playerDB.data.ownHandbookID.Count < 1){
 			icon.spriteName = "unknown";
 			if(shadow != null)
