@@ -13,8 +13,8 @@ public class UIPlayerShopList : MonoBehaviour
 		playerShopDatabase = PlayerShopDatabase.GetInstance();
 		List<BackgroundItem> list = playerShopDatabase.data;
 		for (int i = 0; i < list.Count; i ++) {
-			GameObject n = NGUITools.AddChild (itemList, gridObject);
-			n.GetComponent<UIPlayerShopGrid> ().SetLayout (list [i]);
+			GameObject grid = NGUITools.AddChild (itemList, gridObject);
+			grid.GetComponent<UIPlayerShopGrid> ().SetLayout (list [i]);
 		}
 		itemList.GetComponent<UITable>().Reposition();
 	}
