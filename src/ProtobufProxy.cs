@@ -61,8 +61,8 @@ public class ProtobufProxy
     /// </summary>
     public static T Load<T>(string path)
     {
-        bool isTimeExist = CheckFileExist(path); 
-        if (!isTimeExist)
+        bool isFileExist = CheckFileExist(path); 
+        if (!isFileExist)
         {
             return default(T);
         }
