@@ -122,7 +122,7 @@ public class PlayerDatabase : ShowDelegateEditor
     public void reset()
     {
         decimal tempCash = (decimal)data.cash;
-        LanguageType tempLanguagetype = (LanguageType)data.languageType;
+        LanguageType tempLanguagetype = data.languageType;
         bool tempisUnlimit = data.autoClickPot.isUnlimit;
         //銷燬掉落中的金幣
         GameObject[] coinList = GameObject.FindGameObjectsWithTag("CoinsTag");
