@@ -36,12 +36,12 @@ public class SmokeSpawner : MonoBehaviour
     /// </summary>
     void SpawnSmoke()
     {
-        bool b = false;
+        bool allActive = false;
 
         if (smokeList.Count <= 0)
         {
             GameObject newSmoke = Instantiate(smoke) as GameObject;
-            b = false;
+            allActive = false;
             newSmoke.transform.parent = gameObject.transform;
             newSmoke.SetActive(true);
             newSmoke.GetComponent<Smoke>().init();
@@ -52,15 +52,15 @@ public class SmokeSpawner : MonoBehaviour
         {
             for (int i = 0; i < smokeList.Count; i++)
             {
-                // b reflects the last entry checked; it is reset to false when an inactive entry
+                // allActive reflects the last entry checked; it is reset to false when an inactive entry
                 // is found and the loop breaks.
                 if (smokeList[i].activeSelf == true)
                 {
-                    b = true;
+                    allActive = true;
                 }
                 else if (smokeList[i].activeSelf == false)
                 {
-                    b = false;
+                    allActive = false;
                     smokeList[i].transform.parent = gameObject.transform;
                     smokeList[i].SetActive(true);
                     smokeList[i].GetComponent<Smoke>().init();
@@ -69,7 +69,7 @@ public class SmokeSpawner : MonoBehaviour
             }
         }
 
-        if (b == true)
+        if (allActive == true)
         {
             // This extra instance is parented but is neither activated nor initialized here; a
             // later spawn reuses it if it is inactive.
