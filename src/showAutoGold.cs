@@ -14,8 +14,8 @@ public class showAutoGold : MonoBehaviour {
 	}
 	void UpdateShowAutoGold(string totalAutoGold){
 
-		string LanguageName = LanguageDatabase.GetInstance().getLabelTextSet(20,31);
-		this.GetComponent<UILabel> ().text = totalAutoGold+LanguageName;
+		string secondLabelString = LanguageDatabase.GetInstance().getLabelTextSet(20,31);
+		this.GetComponent<UILabel> ().text = totalAutoGold+secondLabelString;
 
 		if(Gold!=null){
 			// The icon moves gold_xfactor per character beyond three, suffix included. For
