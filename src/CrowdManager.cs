@@ -141,7 +141,7 @@ public class CrowdManager : MonoBehaviour
                 if (randomPoint < CustomerManager.GetInstance().generateProbability)
                 {
                     offlineThiefCount += 1;
-                    calThief((int) playerDatabase.data.preventThief.thiefTimeCountDown);
+                    calThief(playerDatabase.data.preventThief.thiefTimeCountDown);
                 }
                 enterToExitTime -= playerDatabase.data.preventThief.thiefTimeCountDown;
             }
@@ -259,7 +259,7 @@ public class CrowdManager : MonoBehaviour
         };
         baseUnit.returnGold = () =>
         {
-            GameObject stealback = (GameObject)GameObject.Instantiate(CoinAnimation) as GameObject;
+            GameObject stealback = (GameObject)GameObject.Instantiate(CoinAnimation);
             stealback.GetComponent<CoinMovement>().isAddAch = false;
             stealback.GetComponent<CoinMovement>().gold = baseUnit.stealGold * -1;
             stealback.transform.position = gameObject.transform.position;
@@ -493,12 +493,10 @@ public class CrowdManager : MonoBehaviour
                 result.Add(customID[i]);
             }
         }
-        int randomCusID;
         if (result.Count > 0)
         {
             
-            randomCusID = result[UnityEngine.Random.Range(0, result.Count)];
-            return randomCusID;
+            return result[UnityEngine.Random.Range(0, result.Count)];
         }
         else
         {
