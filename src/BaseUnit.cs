@@ -264,9 +264,7 @@ public class BaseUnit : MonoBehaviour {
 			back.SetActive(true);
 		}
 
-		Vector3 tempPos;
-		tempPos = new Vector3(transform.position.x + (int)direction * Time.deltaTime *0f, transform.position.y, transform.position.z);
-		rigidbody.MovePosition(tempPos);
+		rigidbody.MovePosition(new Vector3(transform.position.x + (int)direction * Time.deltaTime *0f, transform.position.y, transform.position.z));
 	}
 	
 	IEnumerator StealCoroutine(){
