@@ -50,7 +50,7 @@ public class facebook : MonoBehaviour
         if (FB.IsLoggedIn)
         {
             Debug.Log("FB longin worked!");
-            doSomeThing(true);
+            RequestProfile(true);
         }
         else
         {
@@ -63,18 +63,18 @@ public class facebook : MonoBehaviour
     /// After login, fetches the user's id and first name; a successful reply only triggers the
     /// invite dialog.
     /// </summary>
-    void doSomeThing(bool isLogin)
+    void RequestProfile(bool isLogin)
     {
         if (isLogin)
         {
-            FB.API("/me?fields=id,first_name", Facebook.HttpMethod.GET, dodo);
+            FB.API("/me?fields=id,first_name", Facebook.HttpMethod.GET, ProfileCallback);
         }
     }
 
     /// <summary>
     /// Shows no invite when the API call reports an error.
     /// </summary>
-    void dodo(FBResult result)
+    void ProfileCallback(FBResult result)
     {
         if (result.Error != null)
         {
