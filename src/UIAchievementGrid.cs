@@ -14,7 +14,7 @@ public class UIAchievementGrid : MonoBehaviour
 	private bool isInit = false;
 	
 	private string strReward, strDiamond;
-	private int j;
+	private int index;
 	
 	void Start ()
 	{	
@@ -39,7 +39,7 @@ public class UIAchievementGrid : MonoBehaviour
 		// itself.
 		Init();
 		
-		j = i;
+		index = i;
 		icon.name = ""+i;
 
 		if(playerDatabase.data.OwnAchievement != null){
