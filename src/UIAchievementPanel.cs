@@ -125,13 +125,12 @@ public class UIAchievementPanel : MonoBehaviour {
 			temp.x = tempX;
 			tableList.transform.localPosition = temp;
 			
-			Vector2 temp2 = tableList.transform.localPosition;
-			float tempFloat = temp2.x;
+			Vector2 clipOffset = tableList.transform.localPosition;
 			// The clip offset is the negated position, so the clipped area keeps covering the same
 			// content.
-			temp2.x = tempFloat * -1;
+			clipOffset.x = clipOffset.x * -1;
 			
-			tableList.GetComponent<UIPanel>().clipOffset = temp2;
+			tableList.GetComponent<UIPanel>().clipOffset = clipOffset;
 			
 			GetComponent<UIPanel>().Invalidate(true);
 		}
