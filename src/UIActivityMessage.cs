@@ -253,15 +253,15 @@ public class UIActivityMessage : MonoBehaviour {
             {
                 btnControl(true, false, false, true);
                 string msg = string.Empty;
-                string msg1 = string.Empty;
+                string skipMsg = string.Empty;
                 msg = LanguageDatabase.GetInstance().getLabelTextSet(20, 14);
-                msg1 = LanguageDatabase.GetInstance().getLabelTextSet(20, 15);
+                skipMsg = LanguageDatabase.GetInstance().getLabelTextSet(20, 15);
                 confirmLabel.gameObject.transform.localPosition = new Vector3(0, 0, 0);
                 confirmLabel.width = 272;
                 diamondSprite.SetActive(false);
                 numOfPayDiamond.gameObject.SetActive(false);
                 AdLabel.text = msg;
-                skipLabel.text = msg1;
+                skipLabel.text = skipMsg;
             }
             else if (index == 1)
             {
@@ -273,13 +273,13 @@ public class UIActivityMessage : MonoBehaviour {
         {
             btnControl(true, true, true, false);
             string msg = string.Empty;
-            string msg1 = string.Empty;
+            string confirmMsg = string.Empty;
 
             msg = LanguageDatabase.GetInstance().getLabelTextSet(20, 9);
-            msg1 = LanguageDatabase.GetInstance().getLabelTextSet(20, 11);
+            confirmMsg = LanguageDatabase.GetInstance().getLabelTextSet(20, 11);
 
             AdLabel.text = msg;
-            confirmLabel.text = msg1;
+            confirmLabel.text = confirmMsg;
             confirmButtonType = ConfirmButtonType.payDiamond;
         }
         
