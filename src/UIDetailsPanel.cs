@@ -161,9 +161,9 @@ public class UIDetailsPanel : MonoBehaviour {
 
         capacity.text = upgradeItem.curcapacity + " / " + upgradeItem.maxcapacity;
 
-        string dateTime = TimeUtils.GetTimeLeftMessage(System.DateTime.UtcNow.AddSeconds(upgradeItem.curcapacity), System.DateTime.UtcNow);
+        string secondsLeft = TimeUtils.GetTimeLeftMessage(System.DateTime.UtcNow.AddSeconds(upgradeItem.curcapacity), System.DateTime.UtcNow);
 
-        timeLeft.text = (TimeSpan.FromSeconds(Mathf.CeilToInt((float)double.Parse(dateTime)))).ToString();
+        timeLeft.text = (TimeSpan.FromSeconds(Mathf.CeilToInt((float)double.Parse(secondsLeft)))).ToString();
 
         itemName.text = upgradeItem.name;
         //去掉了详情描述
