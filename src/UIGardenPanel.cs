@@ -76,14 +76,14 @@ public class UIGardenPanel : MonoBehaviour {
 
 	}
 
-	public void PlayAnimation(int a)
+	public void PlayAnimation(int index)
 	{
 		StopAnimation ();
 		Messenger.Broadcast ("CloseGarden");
 		Messenger.Broadcast ("HideMoneyPanel");
 		Messenger.Broadcast<bool> ("SetMenuButtonGroup", false);
 		// The index is 1-based: PlayAnimation(1) shows animations[0].
-		animations[a - 1].SetActive (true);
+		animations[index - 1].SetActive (true);
 	}
 
 	void OnAnimationFinish()
