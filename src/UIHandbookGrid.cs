@@ -4,7 +4,7 @@ public class UIHandbookGrid : MonoBehaviour
 {
 	public UISprite icon;
 	public UILabel name;
-	private bool notunknwon;
+	private bool isKnown;
 	public int id;
 	public int value;
 	public string title;
@@ -13,7 +13,7 @@ public class UIHandbookGrid : MonoBehaviour
 	{
 		icon.spriteName = c.iconName; 
 		icon.atlas = c.iconAtlas; 
-		// An "unknown" entry changes only the sprite. Its fields and notunknwon keep any earlier
+		// An "unknown" entry changes only the sprite. Its fields and isKnown keep any earlier
 		// values.
 		if (c.iconName != "unknown")
 		{
@@ -24,13 +24,13 @@ public class UIHandbookGrid : MonoBehaviour
 			value = (int)c.gold;
 			title = c.name;
 			description = c.description;
-			notunknwon = true;
+			isKnown = true;
 		}
 	}
 
 	public void ShowDescription ()
 	{
-		if (notunknwon)
+		if (isKnown)
 			Messenger.Broadcast<UIHandbookGrid> ("ShowHandbookDescription", this.gameObject.GetComponent<UIHandbookGrid>());
 	}
 
