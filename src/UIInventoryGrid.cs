@@ -25,14 +25,14 @@ public class UIInventoryGrid : MonoBehaviour {
 		playerDatabase = PlayerDatabase.GetInstance ();
 	}
 
-	public void SetLayout(BaseItem i)
+	public void SetLayout(BaseItem item)
 	{
 		Init ();
-		itemName.text = i.name;
-		itemIcon.atlas = i.iconAtlas;
-		itemIcon.spriteName = i.iconName;
-		ownAmount.text = "x " + playerDatabase.GetTotalItemAmount (i.id).ToString();
-        currentItem = i;
+		itemName.text = item.name;
+		itemIcon.atlas = item.iconAtlas;
+		itemIcon.spriteName = item.iconName;
+		ownAmount.text = "x " + playerDatabase.GetTotalItemAmount (item.id).ToString();
+        currentItem = item;
 
         // Items with a max stack of 1 hide the count label.
         if (currentItem.maxStackAmount == 1)
@@ -70,9 +70,9 @@ public class UIInventoryGrid : MonoBehaviour {
         }      
     }
 
-    public void isUnequip(int i)
+    public void isUnequip(int id)
     {
-        if (currentItem.id == i)
+        if (currentItem.id == id)
         {
 			if(this == null)
 			{
