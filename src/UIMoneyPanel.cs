@@ -45,7 +45,7 @@ public class UIMoneyPanel : MonoBehaviour {
     sLong curTotalGoldPreSecond = (sLong)0;
 
     string compareStr = string.Empty;
-    string slotStr = string.Empty;
+    string trimmedStr = string.Empty;
 
     public UISprite expBar;
     public float expBarWidth = 0;
@@ -324,9 +324,9 @@ public class UIMoneyPanel : MonoBehaviour {
         goldPreSecondValue.time = Time.time;
         goldPreSecondValue.gold = (sLong)goldChange;
         goldPreSecondListForClick.Add(goldPreSecondValue);
-        foreach (GoldPreSecondValues goldPreSecondValue2 in goldPreSecondListForClick.ToList()) {
-            if (Time.time - goldPreSecondValue2.time < 1.0f) {
-                curTotalGoldPreSecondForClick = (sLong)(curTotalGoldPreSecondForClick + goldPreSecondValue2.gold);
+        foreach (GoldPreSecondValues entry in goldPreSecondListForClick.ToList()) {
+            if (Time.time - entry.time < 1.0f) {
+                curTotalGoldPreSecondForClick = (sLong)(curTotalGoldPreSecondForClick + entry.gold);
             }
         }
         this.curTotalGoldPreSecond = (sLong)(curTotalGoldPreSecondForClick + curTotalGoldPreSecondForAutoGold);
@@ -393,7 +393,7 @@ public class UIMoneyPanel : MonoBehaviour {
         string formatValue = string.Empty;
         float caluGold = 0;
         int length = 7;
-        int digA = 0;
+        int digitCount = 0;
 
         // Each tier checks again for 1000 because the float conversion can round a value just
         // under the next tier up to exactly 1000. In that case the next suffix is used.
@@ -449,31 +449,31 @@ public class UIMoneyPanel : MonoBehaviour {
 
         // The number of decimal places is the value's digit count, which makes the string long
         // enough to cut: 1234 gives "1.2340", cut to "1.234".
-        digA = curShowGold.ToString().Length;
+        digitCount = curShowGold.ToString().Length;
 
-        formatValue = caluGold.ToString("F" + digA);
+        formatValue = caluGold.ToString("F" + digitCount);
 
         formatValue = formatValue.Substring(0, length);
 
-        slotStr = formatValue;
+        trimmedStr = formatValue;
 
         // Each pass formats caluGold again with one fewer decimal place, rounding rather than
         // cutting, to drop trailing zeros: "1.200" becomes "1.20", then "1.2". At most five
         // passes, stopping once the point is gone.
-        if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
-            slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
+        if (trimmedStr.EndsWith("0") && trimmedStr.Contains(".")) {
+            trimmedStr = caluGold.ToString("F" + (trimmedStr.Length - trimmedStr.IndexOf(".") - 2));
 
-            if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
-                slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
+            if (trimmedStr.EndsWith("0") && trimmedStr.Contains(".")) {
+                trimmedStr = caluGold.ToString("F" + (trimmedStr.Length - trimmedStr.IndexOf(".") - 2));
 
-                if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
-                    slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
+                if (trimmedStr.EndsWith("0") && trimmedStr.Contains(".")) {
+                    trimmedStr = caluGold.ToString("F" + (trimmedStr.Length - trimmedStr.IndexOf(".") - 2));
 
-                    if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
-                        slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
+                    if (trimmedStr.EndsWith("0") && trimmedStr.Contains(".")) {
+                        trimmedStr = caluGold.ToString("F" + (trimmedStr.Length - trimmedStr.IndexOf(".") - 2));
 
-                        if (slotStr.EndsWith("0") && slotStr.Contains(".")) {
-                            slotStr = caluGold.ToString("F" + (slotStr.Length - slotStr.IndexOf(".") - 2));
+                        if (trimmedStr.EndsWith("0") && trimmedStr.Contains(".")) {
+                            trimmedStr = caluGold.ToString("F" + (trimmedStr.Length - trimmedStr.IndexOf(".") - 2));
                         }
                     }
                 }
@@ -483,11 +483,11 @@ public class UIMoneyPanel : MonoBehaviour {
         // While counting, the fixed-length text with its zeros is shown. Once settled, the trimmed
         // text is shown.
         if (stopGoldChange) {
-            formatValue = slotStr;
+            formatValue = trimmedStr;
         }
 
         // The label is rewritten only when compareStr differs from the trimmed text with its suffix.
-        if (!compareStr.Equals(slotStr + tag)) {
+        if (!compareStr.Equals(trimmedStr + tag)) {
             compareStr = formatValue + tag;
             gold.text = formatValue + tag;
         }
