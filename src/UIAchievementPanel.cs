@@ -92,7 +92,7 @@ public class UIAchievementPanel : MonoBehaviour {
 		if(Mathf.Abs(tableList.GetComponent<UIScrollView>().currentMomentum.x) <= 0.1f){
 			if(tableList.GetComponent<UIScrollView>().currentMomentum.x != 0){
 				if(!tableList.GetComponent<UIScrollView>().isDragging){
-					doSomething();
+					SnapToEnteredGrid();
 				}		
 			}
 		}
@@ -107,7 +107,7 @@ public class UIAchievementPanel : MonoBehaviour {
 		tableList.GetComponent<SpringPanel>().enabled = false;
 		if(tableList.GetComponent<UIAchievementList>().gridObjectList.Count > 0){
 			// Sorting by name orders grids by status digit, then by padded id. Index 0 becomes the
-			// lowest name, and doSomething also measures from it.
+			// lowest name, and SnapToEnteredGrid also measures from it.
 			tableList.GetComponent<UIAchievementList>().gridObjectList = tableList.GetComponent<UIAchievementList>().gridObjectList.OrderBy(o => o.name).ToList();
 			if(PlayerDatabase.GetInstance().data.RewardedAchievement != PlayerDatabase.GetInstance().data.OwnAchievement){
 				for(int i = 0 ; i< tableList.GetComponent<UIAchievementList> ().gridObjectList.Count; i++){
@@ -178,7 +178,7 @@ public class UIAchievementPanel : MonoBehaviour {
 		if (other.gameObject.tag.Equals("achievementTag"))
 		{		
 			countEmpty ++;
-			// The grid entered most recently is the snap target used by doSomething.
+			// The grid entered most recently is the snap target used by SnapToEnteredGrid.
 			enterGameObject = other.gameObject;
 		}
 	}
@@ -195,7 +195,7 @@ public class UIAchievementPanel : MonoBehaviour {
 				// Snaps only while no drag is in progress and the table is not already at the
 				// spring target.
 				if(tableList.transform.localPosition.x != tableList.GetComponent<SpringPanel>().target.x){
-					doSomething();
+					SnapToEnteredGrid();
 				}
 			}
 		}
@@ -229,7 +229,7 @@ public class UIAchievementPanel : MonoBehaviour {
 		}
 	}
 
-	private void doSomething(){
+	private void SnapToEnteredGrid(){
 		if(tempObject != null){
 			if(!tempObject.Equals(enterGameObject)){
 				// The target x places the entered grid where grid 0 of the sorted list sits, the

@@ -143,7 +143,7 @@ public class UINewEquipPanel : MonoBehaviour {
 		Vector3 _vector = tableList.GetComponent<UIScrollView>().currentMomentum;
 		if(Mathf.Abs(_vector.x)<=0.1f)
 			if(tableList.GetComponent<UIScrollView>().currentMomentum.x!=0&&tableList.GetComponent<UIScrollView>().isDragging!=true){
-				doSomething();
+				SnapToEnteredGrid();
 			}
 	}
 	
@@ -176,13 +176,13 @@ public class UINewEquipPanel : MonoBehaviour {
 			changeButtonValue();
 			if(tableList.GetComponent<UIScrollView>().isDragging == false ){
 				if(tableList.transform.localPosition.x != tableList.GetComponent<SpringPanel>().target.x){
-					doSomething();
+					SnapToEnteredGrid();
 				}
 			}
 		}
 	}
 	
-	private void doSomething(){
+	private void SnapToEnteredGrid(){
 		if(enterGameObject != null){
 			if(tempObject !=null ){
 				if(!tempObject.Equals(enterGameObject)){

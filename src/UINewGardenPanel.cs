@@ -95,7 +95,7 @@ public class UINewGardenPanel : MonoBehaviour
 			Vector3 momentum = tableList.GetComponent<UIScrollView> ().currentMomentum;
 			if (Mathf.Abs (momentum.x) <= 0.1F) {
 				if (tableList.GetComponent<UIScrollView> ().currentMomentum.x != 0 && !tableList.GetComponent<UIScrollView> ().isDragging) {
-					doSomething ();
+					SnapToEnteredGrid ();
 				}
 			}
 		}
@@ -255,13 +255,13 @@ public class UINewGardenPanel : MonoBehaviour
 
 			if (!tableList.GetComponent<UIScrollView>().isDragging) {
 				if (tableList.transform.localPosition.x != tableList.GetComponent<SpringPanel> ().target.x) {
-					doSomething ();
+					SnapToEnteredGrid ();
 				}
 			}
 		}
 	}
 	
-	private void doSomething ()
+	private void SnapToEnteredGrid ()
 	{
 		if (!isMovingToCN) {
 			if (tempObject != null) {

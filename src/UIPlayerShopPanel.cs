@@ -100,7 +100,7 @@ public class UIPlayerShopPanel : MonoBehaviour
 	{
 		if (other.gameObject.tag.Equals ("playerShopTag")) {
 			exitGameObject = other.gameObject;
-			doSomething ();
+			SnapToEnteredGrid ();
 		}
 	}
 	
@@ -112,7 +112,7 @@ public class UIPlayerShopPanel : MonoBehaviour
 		}
 	}
 
-	private void doSomething ()
+	private void SnapToEnteredGrid ()
 	{
 		if (exitGameObject != null) {
 			float tempX = exitGameObject.transform.localPosition.x;

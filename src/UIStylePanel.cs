@@ -139,7 +139,7 @@ public class UIStylePanel : MonoBehaviour {
         {
             if (tableList.GetComponent<UIScrollView>().currentMomentum.x != 0 && !tableList.GetComponent<UIScrollView>().isDragging)
             {                
-				doSomething();
+				SnapToEnteredGrid();
             }
         }
     }
@@ -327,7 +327,7 @@ public class UIStylePanel : MonoBehaviour {
             {				
 				if(tableList.transform.localPosition.x != tableList.GetComponent<SpringPanel>().target.x)
 				{
-					doSomething();
+					SnapToEnteredGrid();
 				}
             }
         }
@@ -342,7 +342,7 @@ public class UIStylePanel : MonoBehaviour {
             {
 				if(tableList.transform.localPosition.x != tableList.GetComponent<SpringPanel>().target.x)
 				{
-					doSomething();
+					SnapToEnteredGrid();
 				}
             }
         }
@@ -427,7 +427,7 @@ public class UIStylePanel : MonoBehaviour {
         }
     }
 
-    void doSomething()
+    void SnapToEnteredGrid()
     {	
         if (enterGameObject != null)
         {
