@@ -64,10 +64,10 @@ public class AddCashConfirmMessageBox : MonoBehaviour {
 		this.GetComponent<TweenScale>().PlayReverse();
 		isActive = false;
 		this.GetComponent<TweenScale>().enabled = true;
-		EventDelegate.Add(this.GetComponent<TweenScale>().onFinished,setA);
+		EventDelegate.Add(this.GetComponent<TweenScale>().onFinished,OnCloseFinished);
 	}
 	
-	private void setA(){
+	private void OnCloseFinished(){
 		this.gameObject.SetActive (false);
 		this.gameObject.transform.localScale = new Vector3 (0.2f,0.2f,0.2f);
 	}

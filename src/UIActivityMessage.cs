@@ -341,11 +341,11 @@ public class UIActivityMessage : MonoBehaviour {
     {
         GetComponent<TweenScale>().PlayReverse();
         isActive = false;
-        EventDelegate.Add(GetComponent<TweenScale>().onFinished, setA);
+        EventDelegate.Add(GetComponent<TweenScale>().onFinished, OnCloseFinished);
         GetComponent<TweenScale>().enabled = true;
 
     }
-    void setA()
+    void OnCloseFinished()
     {
         gameObject.SetActive(false);
         gameObject.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);

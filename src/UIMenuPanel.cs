@@ -144,7 +144,7 @@ public class UIMenuPanel : MonoBehaviour
 				TutorialManager.GetInstance ().tutorialPanelGameObject_setActivity (false, false, false, false, false);
 			}
 		}
-		// Background colliders stay off while the menu is open, and setA restores them.
+		// Background colliders stay off while the menu is open, and OnCloseFinished restores them.
 		addCashCollider.enabled = false;
 		upgradeItemCollider.enabled = false;
 		closeButton.SetActive (true);
@@ -155,7 +155,7 @@ public class UIMenuPanel : MonoBehaviour
 		
 		Menu_Content.transform.localPosition = new Vector3 (0, 0, 0);
 		
-		// DisablePanel adds setA to this list. If it stayed, it would also run when the opening
+		// DisablePanel adds OnCloseFinished to this list. If it stayed, it would also run when the opening
 		// tween finishes.
 		if (this.GetComponent<TweenScale> ().onFinished.Count > 0) {
 			this.GetComponent<TweenScale> ().onFinished.RemoveAt (0);//不移除会报错，虽然不影响逻辑，但是报错的信息也还是看着不舒服
@@ -172,7 +172,7 @@ public class UIMenuPanel : MonoBehaviour
 	
 	/// <summary>
 	/// isActive is cleared at once, but the panel stays visible until the reverse tween ends and
-	/// setA hides it.
+	/// OnCloseFinished hides it.
 	/// </summary>
 	private void DisablePanel ()
 	{
@@ -203,12 +203,12 @@ public class UIMenuPanel : MonoBehaviour
 		this.GetComponent<TweenScale> ().PlayReverse ();
 		isActive = false;
 
-		// setA runs when the reverse tween reaches its start.
-		EventDelegate.Add (this.GetComponent<TweenScale> ().onFinished, setA);
+		// OnCloseFinished runs when the reverse tween reaches its start.
+		EventDelegate.Add (this.GetComponent<TweenScale> ().onFinished, OnCloseFinished);
 		this.GetComponent<TweenScale> ().enabled = true;
 	}
 	
-	void setA ()
+	void OnCloseFinished ()
 	{
 		Messenger.Broadcast ("CloseGreyBackground");
 		

@@ -63,11 +63,11 @@ public class UIQuitMessage : MonoBehaviour
 		GetComponent<TweenScale>().PlayReverse();
 		isActive = false;
 		GetComponent<TweenScale> ().enabled = true;
-		EventDelegate.Add (GetComponent<TweenScale> ().onFinished, setA);
+		EventDelegate.Add (GetComponent<TweenScale> ().onFinished, OnCloseFinished);
 	}
 
 
-	void setA ()
+	void OnCloseFinished ()
 	{
 		gameObject.SetActive (false);
 		gameObject.transform.localScale = new Vector3 (0.2f, 0.2f, 0.2f);

@@ -541,12 +541,12 @@ public class UIUnlockMessageBox : MonoBehaviour
 		Content.GetComponent<TweenScale>().delay = 0.0f;
 		Content.GetComponent<TweenScale>().PlayReverse();
 		isActive = false;
-		EventDelegate.Add(Content.GetComponent<TweenScale>().onFinished,setA);
+		EventDelegate.Add(Content.GetComponent<TweenScale>().onFinished,OnCloseFinished);
 		Content.GetComponent<TweenScale>().enabled = true;
 	}
 	
 	
-	void setA(){
+	void OnCloseFinished(){
 		if(tempUnlockMessageInfo.Count > 0){
 			Content.GetComponent<TweenScale>().enabled = false;
 			Show(tempUnlockMessageInfo[0]);
